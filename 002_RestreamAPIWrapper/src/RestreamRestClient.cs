@@ -21,9 +21,10 @@ namespace RestreamAPIWrapper
         private String token;
         private String clientId = "Q0xJRU5UX0lE";
         private String clientSecret = "Q0gYDM8DE9PFJ2OYUO==";
+        private IAuthenticator clientAuthenticator;
 
         private readonly String redirectUri = "https://redirect.example";
-        private static byte[] Entropy = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+        internal static byte[] Entropy = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
 
         public RestreamRestClient()
         {
@@ -31,13 +32,14 @@ namespace RestreamAPIWrapper
             // process-wide.
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11  | SecurityProtocolType.Tls12;
 
-            client = new RestClient("https://api.restream.io/");
+            client = new RestClient(Properties.Settings.Default.ApiBaseUrl);
 
             Byte[] clientIdBytes = System.Convert.FromBase64String(clientId);
             Byte[] clientSecretBytes = System.Convert.FromBase64String(clientSecret);
             // Token-endpoint calls authenticate with the client id and secret as Basic
             // credentials, decoded from Base64 as ASCII.
             client.Authenticator = (IAuthenticator)new HttpBasicAuthenticator(System.Text.Encoding.ASCII.GetString(clientIdBytes), System.Text.Encoding.ASCII.GetString(clientSecretBytes));
+            clientAuthenticator = client.Authenticator;
             
         }
 
@@ -46,8 +48,8 @@ namespace RestreamAPIWrapper
         {
             this.SetToken();
             var request = new RestRequest(method);
-            // This replaces the client-wide authenticator, so every later call on this client
-            // carries the bearer header.
+            // This replaces the client-wide authenticator for the API call; the token-endpoint
+            // calls put the client credentials back.
             client.Authenticator = new OAuth2AuthorizationRequestHeaderAuthenticator(token, "Bearer");
 
             return request;
@@ -62,6 +64,7 @@ namespace RestreamAPIWrapper
             request.Resource = "oauth/token";
             request.AddParameter("grant_type", "refresh_token");
             request.AddParameter("refresh_token", refresh_Token);
+            client.Authenticator = clientAuthenticator;
 
             IRestResponse<TokenInfo> response = client.Execute<TokenInfo>(request);
 
@@ -123,6 +126,7 @@ namespace RestreamAPIWrapper
             request.AddParameter("grant_type", "authorization_code");
             request.AddParameter("redirect_uri", redirectUri);
             request.AddParameter("code", code);
+            client.Authenticator = clientAuthenticator;
 
             IRestResponse<TokenInfo> response = client.Execute<TokenInfo>(request);
 
