@@ -86,13 +86,14 @@ namespace YoutubeAPIWrapper {
 				};
 
 				var credentials = new UserCredential(new GoogleAuthorizationCodeFlow(
-					new GoogleAuthorizationCodeFlow.Initializer() {
+					new EndpointInitializer(Properties.Settings.Default.TokenServerUrl) {
 						ClientSecrets = secrets
 					}), "user", token);
 
 				var youtube = new YouTubeService(new BaseClientService.Initializer() {
 					HttpClientInitializer = credentials,
-					ApplicationName = "ReLive"
+					ApplicationName = "ReLive",
+					BaseUri = Properties.Settings.Default.ApiBaseUri
 				});
 
 				var liveBroadcast = youtube.LiveBroadcasts.List("id,snippet,contentDetails");

@@ -1,0 +1,31 @@
+namespace YoutubeAPIWrapper.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://oauth2.googleapis.com/token")]
+        public string TokenServerUrl {
+            get {
+                return ((string)(this["TokenServerUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://youtube.googleapis.com/")]
+        public string ApiBaseUri {
+            get {
+                return ((string)(this["ApiBaseUri"]));
+            }
+        }
+    }
+}
