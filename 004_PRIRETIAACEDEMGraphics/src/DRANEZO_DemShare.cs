@@ -352,17 +352,17 @@ namespace PRIRETIA.ACE.DEM.Graphics
                     modeInfo.YRes = currentDisplayMode.dmPelsWidth;
                     if (IsLHOS)
                     {
-                        modeInfo.Orientation = (uint)Angle.Rotate270;
+                        modeInfo.Orientation = (int)Angle.Rotate270;
                     }
                     else
                     {
-                        modeInfo.Orientation = (uint)Angle.Rotate90;
+                        modeInfo.Orientation = (int)Angle.Rotate90;
                     }
                     break;
                 case (int)Orientation.Rotate180:
                     modeInfo.XRes = currentDisplayMode.dmPelsWidth;
                     modeInfo.YRes = currentDisplayMode.dmPelsHeight;
-                    modeInfo.Orientation = (uint)Angle.Rotate180;
+                    modeInfo.Orientation = (int)Angle.Rotate180;
                     break;
                 case (int)Orientation.Rotate270:
                     modeInfo.XRes = currentDisplayMode.dmPelsHeight;
@@ -370,18 +370,18 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                     if (IsLHOS)
                     {
-                        modeInfo.Orientation = (uint)Angle.Rotate90;
+                        modeInfo.Orientation = (int)Angle.Rotate90;
                     }
                     else
                     {
-                        modeInfo.Orientation = (uint)Angle.Rotate270;
+                        modeInfo.Orientation = (int)Angle.Rotate270;
                     }
                     break;
                 case (int)Orientation.Rotate0:
                 default:
                     modeInfo.XRes = currentDisplayMode.dmPelsWidth;
                     modeInfo.YRes = currentDisplayMode.dmPelsHeight;
-                    modeInfo.Orientation = (uint)Angle.Rotate0;
+                    modeInfo.Orientation = (int)Angle.Rotate0;
                     break;
             }
 

@@ -182,6 +182,11 @@ namespace PRIRETIA.ACE.DEM.Graphics
             callStart = Stopwatch.GetTimestamp();
         }
 
+        internal static void TraceCall<T1, T2, T3>(uint nEscape, T1 inputSize, T2 InputData, T3 outputSize)
+        {
+            TraceCall(nEscape, Convert.ToInt32(inputSize), (object)InputData, Convert.ToInt32(outputSize));
+        }
+
         /// <summary>
         /// Writes an xml document containing trace data to the standard trace log.
         /// This overload is used for tracing calls issued to DI.

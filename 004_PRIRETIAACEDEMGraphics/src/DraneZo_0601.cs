@@ -571,7 +571,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 							// otherwise.
 							if((driverDump.ulFlags & (uint)Gdi32APICI.CIDRIVERDUMP_FLAGS.CHECKPOINT_STATUS) == (uint)Gdi32APICI.CIDRIVERDUMP_FLAGS.CHECKPOINT_STATUS)
 							{
-								if (driverDump.ulRetCode == (uint)Gdi32APICI.CIDRIVERDUMP_RETCODE.DUMP_NEEDCONFIRM) 
+								if (driverDump.ulRetCode == (uint)CIDRIVERDUMP_RETCODE.DUMP_NEEDCONFIRM) 
 								{
 									needReboot = true;
 								}

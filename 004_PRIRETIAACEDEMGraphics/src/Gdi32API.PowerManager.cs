@@ -13,7 +13,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
     /// NOTICE: All unmanaged GDI functionality used by Power Management needs to be exposed via internals
     /// in this class. 
     /// </remarks>
-    abstract internal class Gdi32APIPM
+    abstract internal partial class Gdi32APIPM
     {
         #region Constants
         internal const uint CWDDEPM_VERSION_MINOR = 1;

@@ -11,7 +11,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
     /// outputSize that callers pass must match the marshalled size of those structs, because the
     /// driver sees only raw bytes.
     /// </summary>
-    internal abstract class Gdi32APICI
+    internal abstract partial class Gdi32APICI
     {
         /// <summary>
         /// Also used as the inline size of device and adapter path strings, so changing it changes

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace PRIRETIA.ACE.DEM.Graphics
 {
-    internal abstract class Gdi32APIVA
+    internal abstract partial class Gdi32APIVA
     {
         #region CONSTANT & DATA DEFINITIONS
 
@@ -84,6 +84,23 @@ namespace PRIRETIA.ACE.DEM.Graphics
             PROPERTY_Deblocking = 20,
             PROPERTY_MosquitoNoiseRemoval = 21,
             PROPERTY_InternetVideo = 22,
+            // Names the callers use: -1 marks an unused or unsupported slot, the VA_ADJUST_* are
+            // the same properties as above (the ids MMVideoSettings_0804 maps to registry names).
+            UNKNOWN_TYPE = -1,
+            VA_ADJUST_3_2_PULLDOWN = PROPERTY_PullDown,
+            VA_ADJUST_NOISE_REDUCTION = PROPERTY_Denoise,
+            VA_ADJUST_SHARPNESS = PROPERTY_Detail,
+            VA_ADJUST_SATURATION = PROPERTY_ColorVibrance,
+            VA_ADJUST_AV_PLAYBACK = PROPERTY_Fleshtone,
+            VA_ADJUST_CONTRAST_ENHANCEMENT = PROPERTY_DynamicContrast,
+            VA_ADJUST_LIVE_REAL_TIME_COLOR = PROPERTY_LRTC,
+            VA_ADJUST_BLUE_STRETCH = PROPERTY_BlueStretch,
+            VA_ADJUST_STATIC_GAMMA = PROPERTY_StaticGamma,
+            VA_ADJUST_DYNAMIC_RANGE = PROPERTY_DynamicRange,
+            VA_ADJUST_OVERRIDE_PA = PROPERTY_OverridePA,
+            VA_ADJUST_DEMO_MODE = PROPERTY_DemoMode,
+            VA_ADJUST_DEBLOCKING = PROPERTY_Deblocking,
+            VA_ADJUST_MOSQUITO_NOISE_REMOVAL = PROPERTY_MosquitoNoiseRemoval,
 
             /// <summary>
             /// This fixes the video array length at 64 rather than at the 23 named properties. It

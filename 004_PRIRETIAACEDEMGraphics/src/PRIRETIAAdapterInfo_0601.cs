@@ -8,7 +8,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
     /// <summary>
     /// Provides PRIRETIA Adapter Specific Information
     /// </summary>
-    public class PRIRETIAAdapterInfo_0601 : DemBase, IDEMATIAdapterInfo_0601, PRIRETIA.ACE.DEM.Foundation.IDEMI
+    public class PRIRETIAAdapterInfo_0601 : DemBase, IDEMPRIRETIAAdapterInfo_0601, PRIRETIA.ACE.DEM.Foundation.IDEMI
     {
         /// <summary>
         /// Static, so one callback is shared by every instance. Registering again replaces the

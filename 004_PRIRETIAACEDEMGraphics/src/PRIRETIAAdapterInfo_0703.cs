@@ -6,7 +6,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
     /// GetLinkedAdapter and GetBDFSupportedAdapter query nothing. They always hand back an empty
     /// list with status 0.
     /// </summary>
-    public class PRIRETIAAdapterInfo_0703 : DemBase, IDEMATIAdapterInfo_0703, PRIRETIA.ACE.DEM.Foundation.IDEMI
+    public class PRIRETIAAdapterInfo_0703 : DemBase, IDEMPRIRETIAAdapterInfo_0703, PRIRETIA.ACE.DEM.Foundation.IDEMI
     {
         /// <summary>
         /// Constructor

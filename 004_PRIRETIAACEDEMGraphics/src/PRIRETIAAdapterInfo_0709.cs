@@ -5,7 +5,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
     /// <summary>
     /// Provides driver maintenance methods
     /// </summary>
-    public class PRIRETIAAdapterInfo_0709 : DemBase, IDEMATIAdapterInfo_0709, PRIRETIA.ACE.DEM.Foundation.IDEMI
+    public class PRIRETIAAdapterInfo_0709 : DemBase, IDEMPRIRETIAAdapterInfo_0709, PRIRETIA.ACE.DEM.Foundation.IDEMI
     {
         /// <summary>
         /// Constructor

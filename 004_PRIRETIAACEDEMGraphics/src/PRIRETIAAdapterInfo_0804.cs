@@ -5,7 +5,7 @@ using PRIRETIA.ACE.DEM.Foundation;
 
 namespace PRIRETIA.ACE.DEM.Graphics
 {
-	public class PRIRETIAAdapterInfo_0804 : DemBase, IDEMATIAdapterInfo_0804
+	public class PRIRETIAAdapterInfo_0804 : DemBase, IDEMPRIRETIAAdapterInfo_0804
 	{
 		/// <summary>
 		/// Maps a memory type string to the data transfers per memory clock used by

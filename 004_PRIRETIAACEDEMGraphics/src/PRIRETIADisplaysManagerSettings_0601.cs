@@ -9,7 +9,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
     //
     // Manages display settings of an adapter through the driver and control interfaces.
     //
-    public class PRIRETIADisplaysManagerSettings_0601 : DemDeviceBase, IDEMATIDisplaysManagerSettings_0601, IDEMI
+    public class PRIRETIADisplaysManagerSettings_0601 : DemDeviceBase, IDEMPRIRETIADisplaysManagerSettings_0601, IDEMI
     {
         private const int NUM_ELEMENT_IN_SMODES = 8;
 

@@ -2,7 +2,7 @@ using PRIRETIA.ACE.DEM.Foundation;
 
 namespace PRIRETIA.ACE.DEM.Graphics
 {
-    public class PRIRETIADisplaysManagerSettings_0709 : DemDeviceBase, IDEMATIDisplaysManagerSettings_0709
+    public class PRIRETIADisplaysManagerSettings_0709 : DemDeviceBase, IDEMPRIRETIADisplaysManagerSettings_0709
     {
         /// <summary>
         /// Default Constructor

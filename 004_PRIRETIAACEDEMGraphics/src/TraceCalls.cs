@@ -46,7 +46,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
         /// <param name="strFunctionName"></param>
         /// <param name="parsInfo"></param>
         /// <param name="pars"></param>
-        internal static void TraceCallFunction(TraceSource ts, string strFunctionName, ParameterInfo[] parsInfo, Object[] pars)
+        internal static void TraceCallFunction(TraceSource ts, string strFunctionName, ParameterInfo[] parsInfo, params Object[] pars)
         {
             try
             {
@@ -92,7 +92,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
         /// <param name="ts"></param>
         /// <param name="timeRetAndOutPars"></param>
         /// <param name="outParsNames"></param>
-        internal static void TraceReturnFunction(TraceSource ts, Object[] timeRetAndOutPars, string[] outParsNames)
+        internal static void TraceReturnFunction(TraceSource ts, Object[] timeRetAndOutPars, params string[] outParsNames)
         {
             // Any failure while tracing is swallowed so logging can never break the driver call it
             // describes.

@@ -5,7 +5,7 @@
 	/// Managed declarations for user32 display, window and message calls, plus the constants passed
 	/// to them.
 	/// </summary>
-	public abstract class User32API
+	public abstract partial class User32API
 	{
 			#region Structures
 

@@ -1,0 +1,49 @@
+	// Names DRANEZO_DemShare.cs uses for the constants declared in User32API.cs.
+	public abstract partial class User32API
+	{
+			internal enum DispChangeReturnStatus
+			{
+				DISP_CHANGE_SUCCESSFUL = User32API.DISP_CHANGE_SUCCESSFUL,
+				DISP_CHANGE_FAILED = User32API.DISP_CHANGE_FAILED,
+				DISP_CHANGE_BADMODE = User32API.DISP_CHANGE_BADMODE,
+			}
+
+			internal enum Constants
+			{
+				I_CURRENT_SETTINGS = ENUM_CURRENT_SETTINGS,
+			}
+
+			internal enum DisplayConstants
+			{
+				ENUM_REGISTRY_SETTINGS = User32API.ENUM_REGISTRY_SETTINGS,
+			}
+
+			internal enum DisplayModeFlags
+			{
+				CDS_UPDATEREGISTRY = User32API.CDS_UPDATEREGISTRY,
+				CDS_TEST = User32API.CDS_TEST,
+				CDS_NORESET = User32API.CDS_NORESET,
+				CDS_RESET = User32API.CDS_RESET,
+				DISPLAY_DEVICE_ATTACHED_TO_DESKTOP = User32API.DISPLAY_DEVICE_ATTACHED_TO_DESKTOP,
+			}
+
+			internal enum DisplayDeviceStateFlags
+			{
+				// The callers test the adapter's "attached to the desktop" state.
+				DISPLAY_DEVICE_ATTACHED = DISPLAY_DEVICE_ATTACHED_TO_DESKTOP,
+				DISPLAY_DEVICE_PRIMARY_DEVICE = User32API.DISPLAY_DEVICE_PRIMARY_DEVICE,
+			}
+
+			internal enum DisplayFieldFlags
+			{
+				DM_POSITION = User32API.DM_POSITION,
+				DM_DISPLAYORIENTATION = User32API.DM_DISPLAYORIENTATION,
+				DM_BITSPERPEL = User32API.DM_BITSPERPEL,
+				DM_PELSWIDTH = User32API.DM_PELSWIDTH,
+				DM_PELSHEIGHT = User32API.DM_PELSHEIGHT,
+				DM_DISPLAYFLAGS = User32API.DM_DISPLAYFLAGS,
+				DM_DISPLAYFREQUENCY = User32API.DM_DISPLAYFREQUENCY,
+				// The mode fields the code also sets one by one (free choice).
+				DM_COMMON_FIELDS = DM_POSITION | DM_BITSPERPEL | DM_PELSWIDTH | DM_PELSHEIGHT | DM_DISPLAYFLAGS | DM_DISPLAYFREQUENCY,
+			}
+	}
