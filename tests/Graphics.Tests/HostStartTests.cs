@@ -10,6 +10,7 @@ public class HostStartTests
     [Fact]
     public void StartsAndEnumeratesTheStandInsAdapter()
     {
+        FakeDevice.Load();
         IDEM dem = new ATIDEMGX();
         var info = (IDEMPRIRETIAAdapterInfo_0601)dem.GetIDEMI(typeof(IDEMPRIRETIAAdapterInfo_0601).FullName);
         // The stand-in's adapter drives two displays: one DEM adapter each, and no third one.
