@@ -286,7 +286,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
             stringWriter.Close();
 
             // TraceSource instance 'traceSource' will write the output to file / viewer as per its configuration.
-            traceSource.TraceInformation(stringBuilder.ToString());
+            // TraceEvent(Information, 0, ...) is what TraceInformation does; Mono's TraceInformation writes nothing.
+            traceSource.TraceEvent(TraceEventType.Information, 0, stringBuilder.ToString());
 
             // reset the thread local storage
             callStart = 0;

@@ -172,9 +172,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
     [Flags]
     internal enum CI_UMACONTROLLER : uint
     {
-        // Free choice: bits of CIUSERSELECTIONS.ulSelectionId.
+        // Free choice: bits of CIUSERSELECTIONS.ulSelectionId. VALID is the selection id of the UMA
+        // frame-buffer size (1, as PRIRETIAAdapterInfo_0804 names it); USERDEFINED is a flag above the id.
         CI_UMACONTROLLER_VALID = 0x00000001,
-        CI_UMACONTROLLER_USERDEFINED = 0x00000002,
+        CI_UMACONTROLLER_USERDEFINED = 0x00010000,
     }
 
     // Escape codes of the LH CI driver; the same codes as the XP CI escapes (Gdi32APICI.CWDDECI_*).

@@ -230,7 +230,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                         // ulFlags is overwritten, not ORed, so only MODIFY is sent with the mode
                         // that was read.
                         Controller.ulFlags = (uint)Gdi32APIDI.DI_CONTROLLERMODEENUM.CONTROLLERMODE_MODIFY;
-                        DemDI.DISetControllerMode(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), controllerIndex, Controller);
+                        DemDI.DISetControllerMode(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), 1, Controller);
                     }
                 }
             }

@@ -109,7 +109,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             UNKNOWN = 0,
             // Bits of CIDRIVERCAPS.ulDriverCaps1 not taken by CIDRIVERCAPS_CAPS1_* (free choice).
             CICAPS_STEREO_OVERUND = 0x00000200,
-            CICAPS_STEREO_SIDEBYSIDE = 0x00000400,
+            CICAPS_STEREO_SIDEBYSIDE = 0x00000800,
         }
     }
 }

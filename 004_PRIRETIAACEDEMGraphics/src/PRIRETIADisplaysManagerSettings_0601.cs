@@ -844,13 +844,14 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 rotationInCI.ulSize = (uint)Marshal.SizeOf(rotationInCI);
                 dataStatus = DemCI.CIGetRotation(demAdapterIndex_, AdapterInformation.GetDeviceName(demAdapterIndex_), ref rotationInCI);
 
-                // If the rotation query fails, angle and resolution come from the OS current
-                // settings instead. ulBpp then keeps its default value.
+                // If the rotation query fails, angle, resolution and depth come from the OS current
+                // settings instead.
                 if (0 != dataStatus)
                 {
-                    rotationInCI.ulRotationAngle = (uint)adapterDevmode.dmDisplayOrientation;
+                    rotationInCI.ulRotationAngle = (uint)adapterDevmode.dmDisplayOrientation * ConstantsDI.DI_ROTATIONANGLE_90;
                     rotationInCI.ulDesktopResolutionCx = (uint)adapterDevmode.dmPelsWidth;
                     rotationInCI.ulDesktopResolutionCy = (uint)adapterDevmode.dmPelsHeight;
+                    rotationInCI.ulBpp = (uint)adapterDevmode.dmBitsPerPel;
                 }
 
                 // For 0 and 180 the desktop size is used as is. For 90 and 270 width and height

@@ -461,7 +461,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                         case (int)Gdi32APIDI.EventEnable.ACAndDischargeAndDock: // Discharge and Dock
                             {
                                 // Discharge/Sleep Power Mode
-                                eventPowerModeEverythingOut.EventPowerMode = new EventPowerModeStruct[3];
+                                eventPowerModeEverythingOut.EventPowerMode = new EventPowerModeStruct[2];
                                 ConvertOneEventPowerModeInfoFromDAL(0, ref eventPowerModeEverythingOut.EventPowerMode[0], eventPowerModeEverything);
 
                                 // Dock Power Mode

@@ -41,9 +41,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 smartgartData.AGPSpeedSupport = (int)chipSetID.ulSupportedAGPSpeeds;
                 // Converts the current speed level into a multiplier, for example level 3 gives
-                // 2^2 = 4. A level of 0 underflows the unsigned subtraction, and the cast of the
-                // huge power to int gives an undefined-looking value.
-                smartgartData.AGPSpeed = (int)Math.Pow(2, chipSetID.ulCurrentAGPSpeed - 1);
+                // 2^2 = 4; level 0 (no AGP) gives 0.
+                smartgartData.AGPSpeed = (int)Math.Pow(2, (int)chipSetID.ulCurrentAGPSpeed - 1);
 
                 // AGPSpeedRange ends as one plus the highest set bit in 0..4. For example, a mask
                 // of 0b0101 gives 3. With no bits set, the field is left unchanged.

@@ -29,6 +29,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 Gdi32APICI.CIUSERSELECTIONS userSelections = new Gdi32APICI.CIUSERSELECTIONS();
                 userSelections.ulSize = (uint)Marshal.SizeOf(userSelections);
+                userSelections.ulSelectionId = (uint)CI_UMACONTROLLER.CI_UMACONTROLLER_VALID;
                 retCode = DemCI.CIGetUserSelections(demAdapterIndex, this.AdapterInformation.GetDeviceName(demAdapterIndex), ref userSelections);
  
                 if (retCode == 0)

@@ -30,7 +30,8 @@ typedef struct { int bus, dev, fn, disabled; char desc[128], pnp[200], cls[64], 
 typedef struct { int adapter, primary, pending; char name[32], key[128], id[128]; Mode cur, reg; uint16_t gamma[768]; } Display;
 typedef struct { uint32_t lo, hi; int ok, unsup, badin, badout, notfound; } Family;
 typedef struct { char src; int off, len; } Sel;	/* src 'i': input payload, 'o': caller's output buffer */
-typedef struct { uint32_t get, set, reset; Sel gsel, ssel, val; int vout; } Pair;
+#define MAXV 16
+typedef struct { uint32_t get, set, reset; Sel gsel, ssel, val[MAXV], sif, when; int vout[MAXV], nval; unsigned long long sifval, whenval; } Pair;
 typedef struct Entry { char key[320]; unsigned char *v; int n; struct Entry *next; } Entry;
 
 /* DEVMODE as User32API declares it (dmBitsPerPel is a 16-bit field there): 156 bytes. */
@@ -72,6 +73,7 @@ static Pair pairs[MAXP];
 static uint32_t escapes[MAXS], supported[MAXS], bdfindex, regget, regset;
 static int supported_at[MAXS], nesc;
 static Entry *store;
+static int escdisp = -1;	/* the display whose driver the current escape reaches */
 
 static void logf_(const char *fmt, ...) __attribute__((format(printf, 1, 2)));
 static void logf_(const char *fmt, ...) {
@@ -176,18 +178,25 @@ static void load_file(const char *path) {
 			for (int i = 1; i < n && nm < MAXM; i++) parse_mode(t[i], &modes[nm++]);
 		else if (!strcmp(w, "pair") && np < MAXP) {
 			Pair *p = &pairs[np++];
+			memset(p, 0, sizeof *p);	/* nothing of an earlier load's line stays */
 			p->get = strtoul(kv(t, n, "get") ? kv(t, n, "get") : "0", 0, 0);
 			p->set = strtoul(kv(t, n, "set") ? kv(t, n, "set") : "0", 0, 0);
 			p->reset = strtoul(kv(t, n, "reset") ? kv(t, n, "reset") : "0", 0, 0);
 			p->gsel = p->ssel = parse_sel(kv(t, n, "sel"));
 			if (kv(t, n, "getsel")) p->gsel = parse_sel(kv(t, n, "getsel"));
 			if (kv(t, n, "setsel")) p->ssel = parse_sel(kv(t, n, "setsel"));
-			const char *v = kv(t, n, "val");	/* in:+8:4>out:+4 */
-			if (v) { p->val = parse_sel(v); p->vout = strstr(v, ">out:+") ? atoi(strstr(v, ">out:+") + 6) : 0; }
+			const char *v = kv(t, n, "val");	/* in:+8:4>out:+4[,in:+A:L>out:+B...] */
+			for (p->nval = 0; v && *v && p->nval < MAXV; v = strchr(v, ',') ? strchr(v, ',') + 1 : "", p->nval++) {
+				p->val[p->nval] = parse_sel(v); p->vout[p->nval] = strstr(v, ">out:+") ? atoi(strstr(v, ">out:+") + 6) : 0;
+			}
+			if (kv(t, n, "setif")) { p->sif = parse_sel(kv(t, n, "setif")); p->sifval = strtoull(strrchr(kv(t, n, "setif"), '=') + 1, 0, 0); }
+			if (kv(t, n, "if")) { p->when = parse_sel(kv(t, n, "if")); p->whenval = strtoull(strrchr(kv(t, n, "if"), '=') + 1, 0, 0); }
 		} else if (!strcmp(w, "seed") && n > 1) {
 			int len = blob(t, n, b, sizeof b), size = num(kv(t, n, "size"), 0);
 			if (size > len && size <= (int)sizeof b) { memset(b + len, 0, size - len); len = size; }
-			snprintf(key, sizeof key, "seed %x %s %s %s", (unsigned)strtoul(t[1], 0, 0), kv(t, n, "adapter") ? kv(t, n, "adapter") : "*",
+			char da[24];	/* display=N: the reply of that display's driver only */
+			snprintf(da, sizeof da, "d%s", kv(t, n, "display") ? kv(t, n, "display") : "");
+			snprintf(key, sizeof key, "seed %x %s %s %s", (unsigned)strtoul(t[1], 0, 0), kv(t, n, "display") ? da : kv(t, n, "adapter") ? kv(t, n, "adapter") : "*",
 				kv(t, n, "index") ? kv(t, n, "index") : "*", kv(t, n, "sel") ? kv(t, n, "sel") : "*");
 			put(key, b, len);
 		} else if (!strcmp(w, "registry")) {
@@ -234,8 +243,18 @@ void FakeDev_Seed(uint32_t code, int adapter, int index, const char *sel, const 
 /* ---- escape engine ---- */
 static uint32_t u32(const unsigned char *p) { uint32_t v; memcpy(&v, p, 4); return v; }
 static const Family *family(uint32_t code) { for (int i = 0; i < nf; i++) if (code >= fam[i].lo && code <= fam[i].hi) return &fam[i]; return NULL; }
-static Pair *pair_of(uint32_t code, int *isset) {
-	for (int i = 0; i < np; i++) {
+/* The payload field s equals v (no payload: any). */
+static int field_is(Sel s, unsigned long long v, const unsigned char *pl, int plen) {
+	unsigned long long x = 0;
+	if (!pl) return 1;
+	if (s.off + s.len > plen || s.len > 8) return 0;
+	memcpy(&x, pl + s.off, s.len);
+	return x == v;
+}
+static Pair *pair_of(uint32_t code, const unsigned char *pl, int plen, int *isset) {
+	for (int i = np - 1; i >= 0; i--) {	/* a later pair line for the same code overrides */
+		if (pairs[i].when.src && !field_is(pairs[i].when, pairs[i].whenval, pl, plen)) continue;	/* if=: only those payloads */
+		if (pairs[i].get == code && pairs[i].set == code && pairs[i].sif.src) { *isset = pl && field_is(pairs[i].sif, pairs[i].sifval, pl, plen); return &pairs[i]; }
 		if (pairs[i].get == code) { *isset = 0; return &pairs[i]; }
 		if (pairs[i].set == code) { *isset = 1; return &pairs[i]; }
 		if (pairs[i].reset && pairs[i].reset == code) { *isset = 2; return &pairs[i]; }
@@ -253,7 +272,7 @@ static int selector(Sel s, const unsigned char *pl, int plen, const unsigned cha
 }
 static int known(uint32_t code) {
 	int k; char pre[32];
-	if (code == bdfindex || code == regget || code == regset || pair_of(code, &k)) return 1;
+	if (code == bdfindex || code == regget || code == regset || pair_of(code, NULL, 0, &k)) return 1;
 	for (int i = 0; i < ns; i++) if (supported[i] == code) return 1;
 	snprintf(pre, sizeof pre, "seed %x ", code);
 	for (Entry *e = store; e; e = e->next) if (!strncmp(e->key, pre, strlen(pre))) return 1;
@@ -293,37 +312,41 @@ static int engine(uint32_t code, int adapter, uint32_t index, unsigned char *pl,
 	}
 	for (int i = 0; i < ns; i++)
 		if (supported[i] == code) return plen >= supported_at[i] + 4 && known(u32(pl + supported_at[i])) ? f->ok : f->unsup;
-	Pair *p = pair_of(code, &k);
+	Pair *p = pair_of(code, pl, plen, &k);
 	if (p && k) {	/* Set (1) or reset (2) */
-		if (selector(p->ssel, pl, plen, NULL, 0, sel) < 0) return f->badin;
 		snprintf(pre, sizeof pre, "set %x %d %u ", p->get, adapter, index);
+		if (k == 2) { drop_prefix(pre); return f->ok; }	/* a reset clears every selector: its payload need not hold one */
+		if (selector(p->ssel, pl, plen, NULL, 0, sel) < 0) return f->badin;
 		snprintf(key, sizeof key, "%s%s", pre, sel);
-		if (k == 2) { drop_prefix(pre); return f->ok; }
-		if (p->val.src) {
-			if (p->val.off + p->val.len > plen) return f->badin;
-			put(key, pl + p->val.off, p->val.len);
-		} else put(key, pl, plen);
+		if (p->nval && p->val[0].off + p->val[0].len > plen) return f->badin;
+		put(key, pl, plen);
 		return f->ok;
 	}
 	/* Get: seeded reply for (adapter or any, index or any, selector or any), then what a Set stored */
 	if (selector(p ? p->gsel : (Sel){0}, pl, plen, out, olen, sel) < 0) return f->badin;
 	Entry *seed = NULL, *st = NULL;
-	const char *as[2] = {"", "*"}, *is[2] = {"", "*"}, *ss[2] = {sel, "*"};
-	char a[16], ix[16];
-	snprintf(a, sizeof a, "%d", adapter); snprintf(ix, sizeof ix, "%u", index); as[0] = a; is[0] = ix;
-	for (int m = 0; m < 8 && !seed; m++) {
-		snprintf(key, sizeof key, "seed %x %s %s %s", code, as[m >> 2 & 1], is[m >> 1 & 1], ss[m & 1]);
+	const char *as[3] = {"", "", "*"}, *is[2] = {"", "*"}, *ss[2] = {sel, "*"};
+	char a[16], ix[16], da[16];
+	snprintf(a, sizeof a, "%d", adapter); snprintf(ix, sizeof ix, "%u", index); snprintf(da, sizeof da, "d%d", escdisp);
+	as[0] = da; as[1] = a; is[0] = ix;
+	for (int m = 0; m < 12 && !seed; m++) {
+		snprintf(key, sizeof key, "seed %x %s %s %s", code, as[m >> 2], is[m >> 1 & 1], ss[m & 1]);
 		seed = find(key);
 	}
 	if (p) { snprintf(key, sizeof key, "set %x %d %u %s", p->get, adapter, index, sel); st = find(key); }
 	if (!seed && !st) return f->unsup;
-	int len = seed ? seed->n : 0;
-	if (st) len = p->val.src ? (len > p->vout + st->n ? len : p->vout + st->n) : (len > st->n ? len : st->n);
+	/* a seeded reply longer than the caller's buffer fills it (one escape answers two structure versions) */
+	int sn = seed ? (olen > 0 && seed->n > olen ? olen : seed->n) : 0, len = sn;
+	if (st && !p->nval && st->n > len) len = st->n;
+	for (int i = 0; st && i < p->nval; i++)	/* val=: the stored payload's pieces that it holds, at their out: offsets */
+		if (p->val[i].off + p->val[i].len <= st->n && p->vout[i] + p->val[i].len > len) len = p->vout[i] + p->val[i].len;
 	if (!out || olen < len) return f->badout;
 	unsigned char *r = calloc(1, olen > 0 ? olen : 1);
 	memcpy(r, out, olen);	/* bytes the reply does not cover stay as the caller filled them */
-	if (seed) memcpy(r, seed->v, seed->n);
-	if (st) memcpy(r + (p->val.src ? p->vout : 0), st->v, st->n);
+	if (seed) memcpy(r, seed->v, sn);
+	if (st && !p->nval) memcpy(r, st->v, st->n);
+	for (int i = 0; st && i < p->nval; i++)
+		if (p->val[i].off + p->val[i].len <= st->n) memcpy(r + p->vout[i], st->v + p->val[i].off, p->val[i].len);
 	memmove(out, r, len);
 	free(r);
 	return f->ok;
@@ -341,6 +364,7 @@ int ExtEscape(void *hdc, int nEscape, int cbIn, const void *in, int cbOut, void 
 		memcpy(copy, in, cbIn);
 		int adapter = ds[d].adapter;
 		if (index & 0x80000000u) { adapter = (index >> 20) & 0x7FF; index &= 0x3FF; }
+		escdisp = d;
 		r = engine(code, adapter, index, copy + 16, cbIn - 16, out, cbOut);
 		free(copy);
 	}
@@ -573,6 +597,7 @@ static int adl(int adapterIndex, int *code, int insize, void *in, int outsize, v
 	if (adapterIndex >= 0 && adapterIndex < nd && in && insize >= 16) {
 		unsigned char *copy = malloc(insize);
 		memcpy(copy, in, insize);
+		escdisp = adapterIndex;
 		r = engine(u32(copy + 4), ds[adapterIndex].adapter, u32(copy + 8) & 0x3FF, copy + 16, insize - 16, out, outsize);
 		logf_("ADL_Send adapter=%d code=0x%X -> 0x%X", adapterIndex, u32(copy + 4), r);
 		free(copy);
