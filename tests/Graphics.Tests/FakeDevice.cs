@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 // Gives the device stand-in (stubs/fakedevice) the data of a test: the shipped data file plus the test's lines.
@@ -11,9 +12,15 @@ static class FakeDevice
 
     public static void Load(params string[] lines)
     {
+        Load(line => true, lines);
+    }
+
+    // The shipped lines that keep takes, then the test's lines.
+    public static void Load(Func<string, bool> keep, params string[] lines)
+    {
         string dir = Path.GetDirectoryName(new Uri(typeof(FakeDevice).Assembly.CodeBase).LocalPath);
         string path = Path.Combine(Path.GetTempPath(), "fakedevice-test.txt");
-        File.WriteAllText(path, File.ReadAllText(Path.Combine(dir, "fakedevice.txt")) + "\n" + string.Join("\n", lines) + "\n");
+        File.WriteAllLines(path, File.ReadAllLines(Path.Combine(dir, "fakedevice.txt")).Where(keep).Concat(lines));
         FakeDev_Load(path);
     }
 }

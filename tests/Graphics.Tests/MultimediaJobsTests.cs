@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Text;
 using PRIRETIA.ACE.DEM.Foundation;
 using PRIRETIA.ACE.DEM.Graphics;
@@ -14,9 +13,6 @@ using Xunit;
 // shipped data without the issue-11 block (a plain adapter that answers none of these escapes) plus its own.
 public class MultimediaJobsTests
 {
-    [DllImport("libfakedevice.so")]
-    static extern void FakeDev_Load(string path);
-
     const string Path0 = @"System\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0000";
     const string Path1 = @"System\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0001";
     const int Unsupported = 0xA00002;
@@ -84,17 +80,8 @@ public class MultimediaJobsTests
 
     static IDEM Start(params string[] lines)
     {
-        string dir = Path.GetDirectoryName(new Uri(typeof(MultimediaJobsTests).Assembly.CodeBase).LocalPath);
-        var plain = new List<string>();
         bool mine = false;
-        foreach (string line in File.ReadAllLines(Path.Combine(dir, "fakedevice.txt")))
-        {
-            mine = line.StartsWith("# --- ") ? line.StartsWith("# --- issue 11:") : mine;
-            if (!mine) plain.Add(line);
-        }
-        string path = Path.Combine(Path.GetTempPath(), "fakedevice-multimedia.txt");
-        File.WriteAllLines(path, plain.Concat(lines));
-        FakeDev_Load(path);
+        FakeDevice.Load(line => !(mine = line.StartsWith("# --- ") ? line.StartsWith("# --- issue 11:") : mine), lines);
         return new ATIDEMGX();
     }
 
