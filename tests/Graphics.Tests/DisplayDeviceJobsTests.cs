@@ -26,8 +26,7 @@ public class DisplayDeviceJobsTests
     static T Feature<T>(params string[] lines) where T : class
     {
         FakeDevice.Load(Pairs.Concat(lines).ToArray());
-        IDEM dem = new ATIDEMGX();
-        return (T)dem.GetIDEMI(typeof(T).FullName);
+        return Host.Feature<T>();
     }
 
     // A reply of n 32-bit words, zero but for the given (word, value) pairs.
@@ -191,7 +190,7 @@ public class DisplayDeviceJobsTests
         Assert.Equal((150, 6500, 5), (c.Saturation.CurrentValue, c.Temperature.CurrentValue, c.Hue.CurrentValue));
 
         IDEM dem = new ATIDEMGX();
-        var colour2 = (IDEMDeviceCommon2Settings_0912)dem.GetIDEMI(typeof(IDEMDeviceCommon2Settings_0912).FullName);
+        var colour2 = Host.Feature<IDEMDeviceCommon2Settings_0912>(dem);
         var c2 = new DeviceCommon2InfoStruct2();
         Assert.Equal(0, colour2.GetDeviceCommon2DisplayDataAndInfo(0, Crt, ref c2));
         Assert.Equal(150, c2.Saturation.CurrentValue);
@@ -231,7 +230,7 @@ public class DisplayDeviceJobsTests
         Assert.False(f[1].Enabled);
 
         IDEM dem = new ATIDEMGX();
-        var common = (IDEMDeviceCommonSettings_0601)dem.GetIDEMI(typeof(IDEMDeviceCommonSettings_0601).FullName);
+        var common = Host.Feature<IDEMDeviceCommonSettings_0601>(dem);
         var t = new DeviceTroubleShootInfoStruct { Force720 = false, Force1080 = true };
         Assert.Equal(0, common.SetDeviceTroubleShootInfo(0, Tv, t));
         t = new DeviceTroubleShootInfoStruct();
@@ -247,7 +246,7 @@ public class DisplayDeviceJobsTests
         Assert.All(f, m => Assert.False(m.Supported || m.Enabled || m.ForceModeName != null));
 
         IDEM dem = new ATIDEMGX();
-        var common = (IDEMDeviceCommonSettings_0601)dem.GetIDEMI(typeof(IDEMDeviceCommonSettings_0601).FullName);
+        var common = Host.Feature<IDEMDeviceCommonSettings_0601>(dem);
         var t = new DeviceTroubleShootInfoStruct { Force720 = true };
         Assert.Equal(0, common.GetDeviceTroubleShootInfo(0, Tv, ref t));
         Assert.False(t.Force720Enabled || t.Force720 || t.Force1080);
@@ -264,7 +263,7 @@ public class DisplayDeviceJobsTests
             $"seed 0x130022 index={Crt}",
             $"seed 0x13002C index={Tv} u32=336,2,0,0,1,0,1280,720,60,0,0,0,2,0,1920,1080,30");
         IDEM dem = new ATIDEMGX();
-        var common0805 = (IDEMDeviceCommonSettings_0805)dem.GetIDEMI(typeof(IDEMDeviceCommonSettings_0805).FullName);
+        var common0805 = Host.Feature<IDEMDeviceCommonSettings_0805>(dem);
         var m = new DisplayCustomizedModeStruct { ModeWidth = 1152, ModeHeight = 864, BaseModeWidth = 1280, BaseModeHeight = 1024, RefreshRate = 75, ModeFlag = 1 };
 
         bool supported = false;
@@ -309,7 +308,7 @@ public class DisplayDeviceJobsTests
         Assert.True(o.FeatureSupported && o.FeatureEnabled && !o.ModeChangeRequired && !o.FeatureTemporyNotFunction);
 
         IDEM dem = new ATIDEMGX();
-        var bits = (IDEMDeviceCommon3Settings_0706)dem.GetIDEMI(typeof(IDEMDeviceCommon3Settings_0706).FullName);
+        var bits = Host.Feature<IDEMDeviceCommon3Settings_0706>(dem);
         Assert.Equal(0, bits.SetDisplayAdjustmentBitVectorSettings(0, 1, Crt, mvpu, 2, true));
         var d = new DisplayModeDataStruct();
         Assert.Equal(0, bits.GetDisplayAdjustmentBitVectorSettings(0, 1, Crt, mvpu, ref d));
@@ -334,7 +333,7 @@ public class DisplayDeviceJobsTests
 
         // The bit-vector API asked about a range item: DEM_E_DI_INFORANGE.
         IDEM dem = new ATIDEMGX();
-        var bits = (IDEMDeviceCommon3Settings_0706)dem.GetIDEMI(typeof(IDEMDeviceCommon3Settings_0706).FullName);
+        var bits = Host.Feature<IDEMDeviceCommon3Settings_0706>(dem);
         var d = new DisplayModeDataStruct();
         FakeDevice.Load(Pairs.Concat(new[] { Adjust(Crt, (int)Constants.DEMDI_ADJUSTMENTINFOEX.DI_MVPUDISPLAYMODEENABLE, 1, 0, 0, 0, 1, 1, 0) }).ToArray());
         Assert.Equal((int)Constants.DEMReturnedErrorCode.DEM_E_DI_INFORANGE,

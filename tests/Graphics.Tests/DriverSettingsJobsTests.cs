@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using PRIRETIA.ACE.DEM.Foundation;
 using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
+using static Host;
 
 // Issue 8 (jobs D8, D9, D22, D27, D47): driver registry settings, defaults and events, frame buffer size,
 // theater mode and call tracing, from the host's start (new ATIDEMGX, GetIDEMI).
@@ -14,11 +15,6 @@ public class DriverSettingsJobsTests
     // restore, user-selection or theater-mode replies.
     const string SecondAdapter = @"adapter bus=2 dev=0 fn=0 pnp=PCI\VEN_FFFF&DEV_0002&SUBSYS_00000000&REV_00\4&2&0&0010 desc=""Second Adapter""";
     const string SecondDisplay = @"display adapter=1 name=\\.\DISPLAY3 flags=attached mode=800x600x32@60 pos=1824,0";
-
-    static T Feature<T>(IDEM dem) where T : class
-    {
-        return (T)dem.GetIDEMI(typeof(T).FullName);
-    }
 
     static AspectSetting[] Aspects(params AspectSetting.Property[] properties)
     {

@@ -12,7 +12,7 @@ public class HostStartTests
     {
         FakeDevice.Load();
         IDEM dem = new ATIDEMGX();
-        var info = (IDEMPRIRETIAAdapterInfo_0601)dem.GetIDEMI(typeof(IDEMPRIRETIAAdapterInfo_0601).FullName);
+        var info = Host.Feature<IDEMPRIRETIAAdapterInfo_0601>(dem);
         // The stand-in's adapter drives two displays: one DEM adapter each, and no third one.
         Assert.True(info.GetPRIRETIADriverActive(0));
         Assert.True(info.GetPRIRETIADriverActive(1));

@@ -6,6 +6,7 @@ using System.Text;
 using PRIRETIA.ACE.DEM.Foundation;
 using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
+using static Host;
 
 // Jobs D23-D26 and D28 (issue 11): multi-GPU, very large desktop, overlay and video adjustments,
 // deinterlacing and video-quality features, from the host's start (ATIDEMGX, GetIDEMI) through the XP
@@ -85,7 +86,6 @@ public class MultimediaJobsTests
         return new ATIDEMGX();
     }
 
-    static T Feature<T>(IDEM dem) where T : class => (T)dem.GetIDEMI(typeof(T).FullName);
 
     [Fact]
     public void D23_MultiGpuLinksAndUnlinksTheSecondary()

@@ -5,6 +5,7 @@ using System.Text;
 using PRIRETIA.ACE.DEM.Foundation;
 using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
+using static Host;
 
 // Part 004 jobs D16-D21 (issue 10): overclocking, temperature, fans, 3D and compute toggles, reached as the
 // host reaches them (new ATIDEMGX(), GetIDEMI) through the XP driver family on the device stand-in's data:
@@ -27,11 +28,6 @@ public class OverdriveJobsTests
     {
         FakeDevice.Load(Pairs.Concat(lines).ToArray());
         return new ATIDEMGX();
-    }
-
-    static T Get<T>(IDEM dem) where T : class
-    {
-        return (T)dem.GetIDEMI(typeof(T).FullName);
     }
 
     // ADAPTERPOWERCAPS: two power states (state 0 has the overdrive flag 16), caps flags, overdrive version.
@@ -64,8 +60,8 @@ public class OverdriveJobsTests
         IDEM dem = Start(Caps(16, 0), "seed 0x11000A sel=10 u32=32,10,1,0,0,0,0,0", "seed 0x110029 sel=1 size=64 u32=64,1,0",
             "seed 0x110013 u32=80,0,41000,42000,43000,40000,0,0,0,0,51000,52000,53000,50000,0,0,0,0,0,0",
             "seed 0x110038 u32=80,3,41000,42000,43000,40000,41000,10,0,0,51000,52000,53000,50000,51000,10,0,0,0,0");
-        var od = Get<IDEMOverdriveSettings_0601>(dem);
-        var od3 = Get<IDEMOverdrive3Settings_0601>(dem);
+        var od = Feature<IDEMOverdriveSettings_0601>(dem);
+        var od3 = Feature<IDEMOverdrive3Settings_0601>(dem);
 
         bool supported = false, enabled = false;
         // Without the version flag (64): adapter config 10 bit 0 and a power state with flag 16.
@@ -112,8 +108,8 @@ public class OverdriveJobsTests
         IDEM dem = Start(Caps(64 | 16, version), "seed 0x11000A sel=10 u32=32,10,1,0,0,0,0,0");
         bool supported = !od2;
         int level = -1;
-        Assert.Equal(0, Get<IDEMOverdriveSettings_0601>(dem).GetOverDriveSupport(0, ref supported));
-        Assert.Equal(0, Get<IDEMOverdrive3Settings_0601>(dem).GetOverDrive3Support(0, ref level));
+        Assert.Equal(0, Feature<IDEMOverdriveSettings_0601>(dem).GetOverDriveSupport(0, ref supported));
+        Assert.Equal(0, Feature<IDEMOverdrive3Settings_0601>(dem).GetOverDrive3Support(0, ref level));
         Assert.Equal(od2, supported);
         Assert.Equal(od3, level);
     }
@@ -123,7 +119,7 @@ public class OverdriveJobsTests
     {
         IDEM dem = Start("seed 0xC000B u32=48,0,30000,70000,61000,61000,100,40000,60000,51000,51000,100",
             "seed 0xC0003 u32=20,30000,66000,40000,56000");
-        var pm = Get<IDEMPMOverdriveSettings_0601>(dem);
+        var pm = Feature<IDEMPMOverdriveSettings_0601>(dem);
 
         Assert.Equal(0, pm.SetPMOverdriveAdapterODClock(0, 2, 52000, 62000));
         PMOverdriveClockInfo core = new PMOverdriveClockInfo(), memory = new PMOverdriveClockInfo();
@@ -140,7 +136,7 @@ public class OverdriveJobsTests
     {
         // The shipped data answers no current-clock query; the Set reaches its own user state type only.
         IDEM dem = Start("seed 0xC000B u32=48,0,30000,70000,61000,61000,100,40000,60000,51000,51000,100");
-        var pm = Get<IDEMPMOverdriveSettings_0601>(dem);
+        var pm = Feature<IDEMPMOverdriveSettings_0601>(dem);
         Assert.Equal(0, pm.SetPMOverdriveAdapterODClock(0, 2, 52000, 62000));
         PMOverdriveClockInfo core = new PMOverdriveClockInfo(), memory = new PMOverdriveClockInfo();
         Assert.Equal(0, pm.GetPMOverdriveAdapterODClock(0, 2, ref core, ref memory));
@@ -157,7 +153,7 @@ public class OverdriveJobsTests
         IDEM dem = Start("seed 0xC0001 sel=1 u32=20,1,1,1,5", "seed 0xC0016 u32=56,2,1,0,0,31000,81000,250,41000,71000,250,950,1250,10",
             "seed 0xC0017 u32=28,31000,41000,950,61000,61000,1150", "seed 0xC0018 u32=28,32000,42000,960,62000,62000,1160",
             "seed 0xC001A u32=40,45000,46000,1020,73,1,2500,16,16,0", "seed 0xC0011 u32=8,7");
-        var od5 = Get<IDEMPMOverdrive5Settings_0703>(dem);
+        var od5 = Feature<IDEMPMOverdrive5Settings_0703>(dem);
 
         bool supported = false, activity = false;
         Assert.Equal(0, od5.GetOD5FeatureSettings(0, Udid, 1, ref supported));
@@ -181,7 +177,7 @@ public class OverdriveJobsTests
         int percent = 0, level = 0, events = 0;
         Assert.Equal(0, od5.GetOD5Activity(0, Udid, ref live, ref percent, ref level));
         Assert.Equal(new[] { 45000, 46000, 1020, 73, 1 }, new[] { live.CoreClock, live.MemoryClock, live.CoreVoltage, percent, level });
-        Assert.Equal(0, Get<IDEMPMOverdrive5Settings_0709>(dem).GetOD5CountOfEvent(0, Udid, 1, ref events));
+        Assert.Equal(0, Feature<IDEMPMOverdrive5Settings_0709>(dem).GetOD5CountOfEvent(0, Udid, 1, ref events));
         Assert.Equal(7, events);
     }
 
@@ -193,7 +189,7 @@ public class OverdriveJobsTests
     {
         IDEM dem = Start($"seed 0xC0001 sel={feature} u32=20,1,1,1,{version}");
         bool supported = false;
-        Assert.Equal(0, Get<IDEMPMOverdrive5Settings_0703>(dem).GetOD5FeatureSettings(0, Udid, feature, ref supported));
+        Assert.Equal(0, Feature<IDEMPMOverdrive5Settings_0703>(dem).GetOD5FeatureSettings(0, Udid, feature, ref supported));
         Assert.False(supported);
     }
 
@@ -201,7 +197,7 @@ public class OverdriveJobsTests
     public void D18_D19_D20_AnUnknownAdapterUdidReachesNoDriver()
     {
         // Without a bus/device/function for the UDID no escape is sent and the calls fail with -1.
-        var od5 = Get<IDEMPMOverdrive5Settings_0703>(Start());
+        var od5 = Feature<IDEMPMOverdrive5Settings_0703>(Start());
         const string other = @"PCI\VEN_FFFF&DEV_0002&SUBSYS_00000000&REV_00\4&2&0&0008";
         bool supported = false, activity = false;
         var range = new ODParameters();
@@ -224,7 +220,7 @@ public class OverdriveJobsTests
     public void D19_FanSpeedInfoSetAndReset()
     {
         IDEM dem = Start("seed 0xC0012 u32=28,15,10,90,500,3000,0", "seed 0xC0013 sel=1 u32=20,1,35,1,0", "seed 0xC0013 sel=2 u32=20,2,1200,0,0");
-        var od5 = Get<IDEMPMOverdrive5Settings_0703>(dem);
+        var od5 = Feature<IDEMPMOverdrive5Settings_0703>(dem);
         List<FanSpeedInfo> fans;
 
         Assert.Equal(0, od5.GetFanSpeedInfo(0, Udid, out fans));
@@ -249,7 +245,7 @@ public class OverdriveJobsTests
     [InlineData(12, -1)]
     public void D19_FansWithoutAReadableSpeedAreLeftOut(int flags, int result)
     {
-        var od5 = Get<IDEMPMOverdrive5Settings_0703>(Start($"seed 0xC0012 u32=28,{flags},10,90,500,3000,0"));
+        var od5 = Feature<IDEMPMOverdrive5Settings_0703>(Start($"seed 0xC0012 u32=28,{flags},10,90,500,3000,0"));
         List<FanSpeedInfo> fans;
         Assert.Equal(result, od5.GetFanSpeedInfo(0, Udid, out fans));
         Assert.Empty(fans);
@@ -260,16 +256,16 @@ public class OverdriveJobsTests
     {
         IDEM dem = Start("thermal temp=71 offset=3", "seed 0xC0010 u32=8,58000");
         int temperature = 0, offset = 0;
-        Assert.Equal(0, Get<IDEMOverdriveSettings_0601>(dem).GetRemoteTemperatureAndOffset(ref temperature, ref offset));
+        Assert.Equal(0, Feature<IDEMOverdriveSettings_0601>(dem).GetRemoteTemperatureAndOffset(ref temperature, ref offset));
         Assert.Equal(new[] { 71, 3 }, new[] { temperature, offset });
         temperature = offset = 0;
-        Assert.Equal(0, Get<IDEMOverdrive3Settings_0601>(dem).GetRemoteTemperatureAndOffsetForOD(ref temperature, ref offset));
+        Assert.Equal(0, Feature<IDEMOverdrive3Settings_0601>(dem).GetRemoteTemperatureAndOffsetForOD(ref temperature, ref offset));
         Assert.Equal(new[] { 71, 3 }, new[] { temperature, offset });
         temperature = offset = 0;
-        Assert.Equal(0, Get<IDEMPMOverdriveSettings_0601>(dem).GetPMRemoteTemperatureAndOffsetForODPM(0, ref temperature, ref offset));
+        Assert.Equal(0, Feature<IDEMPMOverdriveSettings_0601>(dem).GetPMRemoteTemperatureAndOffsetForODPM(0, ref temperature, ref offset));
         Assert.Equal(new[] { 71, 3 }, new[] { temperature, offset });
         offset = 9;
-        Assert.Equal(0, Get<IDEMPMOverdrive5Settings_0703>(dem).GetOD5TemperatureAndOffset(0, Udid, ref temperature, ref offset));
+        Assert.Equal(0, Feature<IDEMPMOverdrive5Settings_0703>(dem).GetOD5TemperatureAndOffset(0, Udid, ref temperature, ref offset));
         Assert.Equal(new[] { 58000, 0 }, new[] { temperature, offset });
     }
 
@@ -278,8 +274,8 @@ public class OverdriveJobsTests
     {
         IDEM dem = Start(Cal(@"SYSTEM\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0000"),
             "seed 0x400120 size=64 u32=64,0,0x401", "pair set=0x400147");
-        var cal = Get<IDEMRadeon3DSettings_0601>(dem);
-        var force = Get<IDEMRadeon3DSettings_0812>(dem);
+        var cal = Feature<IDEMRadeon3DSettings_0601>(dem);
+        var force = Feature<IDEMRadeon3DSettings_0812>(dem);
         bool supported = false, enabled = true;
 
         Assert.Equal(0, cal.SetCALEnabled(0, true));
@@ -298,10 +294,10 @@ public class OverdriveJobsTests
         IDEM dem = Start(Cal(@"System\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0001"),
             "seed 0x400120 size=64 u32=64,0,0x3FF");
         bool supported = true, enabled = true;
-        Assert.Equal(0, Get<IDEMRadeon3DSettings_0601>(dem).GetCALSupported(0, ref supported));
+        Assert.Equal(0, Feature<IDEMRadeon3DSettings_0601>(dem).GetCALSupported(0, ref supported));
         Assert.False(supported);
         supported = true;
-        Assert.Equal(0, Get<IDEMRadeon3DSettings_0812>(dem).GetForceHigh3DClockFeatureSupport(0, ref enabled, ref supported));
+        Assert.Equal(0, Feature<IDEMRadeon3DSettings_0812>(dem).GetForceHigh3DClockFeatureSupport(0, ref enabled, ref supported));
         Assert.False(supported);
     }
 }

@@ -3,18 +3,13 @@ using System.Linq;
 using PRIRETIA.ACE.DEM.Foundation;
 using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
+using static Host;
 
 // Part 004 jobs D10-D15: PowerPlay, VariBright, event power modes, PM features, power sources and switchable
 // graphics, reached as the host reaches them (new ATIDEMGX(), GetIDEMI) on the device stand-in's data
 // (shipped block "issue 9" plus the lines each test gives).
 public class PowerJobsTests
 {
-    static T Feature<T>() where T : class
-    {
-        IDEM dem = new ATIDEMGX();
-        return (T)dem.GetIDEMI(typeof(T).FullName);
-    }
-
     // ADAPTERPOWERCAPS: API version, two power states (state 0's flags given), caps flags.
     static string PowerCaps(int version, int state0Flags, int flags)
     {
