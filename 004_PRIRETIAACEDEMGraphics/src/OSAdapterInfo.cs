@@ -220,9 +220,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 		/// </summary>
 		public BDFDataStruct GetBDF(int demAdapterIndex)
 		{
-			PNPVideoCLSDataStruct pnp = new PNPVideoCLSDataStruct();
-			pnp.BusNo = pnp.DriverNo = pnp.FunctionNo = -1;
-			return ToBDF(IsValidIndex(demAdapterIndex) ? adapters[demAdapterIndex].Pnp : pnp);
+			return IsValidIndex(demAdapterIndex) ? ToBDF(adapters[demAdapterIndex].Pnp) : UnknownBDF();
 		}
 
 		public BDFDataStruct GetBDF(string adapterUDID)
@@ -235,9 +233,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 					return ToBDF(pnp);
 				}
 			}
-			BDFDataStruct unknown = new BDFDataStruct();
-			unknown.BusNo = unknown.DriverNo = unknown.FunctionNo = -1;
-			return unknown;
+			return UnknownBDF();
 		}
 
 		public int GetAdapterIndexFromBDF(int busNo, int deviceNo, int functionNo)
@@ -278,6 +274,13 @@ namespace PRIRETIA.ACE.DEM.Graphics
 		private static bool HasMakerName(string name)
 		{
 			return name != null && name.IndexOf(MAKER_NAME, StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+
+		private static BDFDataStruct UnknownBDF()
+		{
+			BDFDataStruct unknown = new BDFDataStruct();
+			unknown.BusNo = unknown.DriverNo = unknown.FunctionNo = -1;
+			return unknown;
 		}
 
 		private static BDFDataStruct ToBDF(PNPVideoCLSDataStruct pnp)

@@ -227,18 +227,7 @@ void FakeDev_Load(const char *path) {
 	load_file(path && *path ? path : def);
 	loaded = 1;
 }
-void FakeDev_Reset(void) { FakeDev_Load(NULL); }
 static void ensure(void) { if (!loaded) FakeDev_Load(NULL); }
-
-/* Seeds a Get reply at run time: adapter/index -1 mean any; sel NULL means any selector. */
-void FakeDev_Seed(uint32_t code, int adapter, int index, const char *sel, const void *data, int len) {
-	char key[320], a[16] = "*", i[16] = "*";
-	ensure();
-	if (adapter >= 0) snprintf(a, sizeof a, "%d", adapter);
-	if (index >= 0) snprintf(i, sizeof i, "%d", index);
-	snprintf(key, sizeof key, "seed %x %s %s %s", code, a, i, sel ? sel : "*");
-	put(key, data, len);
-}
 
 /* ---- escape engine ---- */
 static uint32_t u32(const unsigned char *p) { uint32_t v; memcpy(&v, p, 4); return v; }
