@@ -298,16 +298,16 @@ namespace PRIRETIA.ACE.DEM.Graphics
             Mode = Gdi32APIDI.CWDDEDI_DISPLAY_DEVCFGOPT_FORCEMODES,
         }
 
-        // Free choice: adjustment ids after the last CWDDEDI_DISPLAY_ADJUSTMENT_* id (35).
+        // Free choice: adjustment ids after the last CWDDEDI_DISPLAY_ADJUSTMENT_* id (36, PIXELFORMAT).
         public enum DEMDI_ADJUSTMENTINFOEX
         {
-            DI_UNDERSCANLR = 36,
-            DI_UNDERSCANUD = 37,
-            DI_DITHERDEPTH = 38,
-            DI_COLORVIBRANCE = 39,
-            DI_COLORFLESHTONE = 40,
-            DI_MVPUVPUDISPLAYMODEENABLE = 41,
-            DI_MVPUDISPLAYMODEENABLE = 42,
+            DI_UNDERSCANLR = 37,
+            DI_UNDERSCANUD = 38,
+            DI_DITHERDEPTH = 39,
+            DI_COLORVIBRANCE = 40,
+            DI_COLORFLESHTONE = 41,
+            DI_MVPUVPUDISPLAYMODEENABLE = 42,
+            DI_MVPUDISPLAYMODEENABLE = 43,
         }
 
         public enum ADLReturnedErrorCode

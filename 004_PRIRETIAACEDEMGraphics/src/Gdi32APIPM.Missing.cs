@@ -5,7 +5,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
     {
         internal enum PMPowerSource : uint
         {
-            BatteryPwrSource = CWDDEPM_POWER_SOURCE_DC,
+            // The 2 that SeBatteryLevel sets and the XP battery-level get sends.
+            BatteryPwrSource = CWDDEPM_POWER_SOURCE_DCLOW,
         }
 
         internal enum CwddeptPMEscapeResult

@@ -59,7 +59,7 @@ public class MultimediaJobsTests
     // Deinterlacing (component 2): enabled, three methods, current and temporary method 3.
     static readonly string Deint = Seed("0xA00004 sel=2", 128, 0, new[] { 1, 3, 3, 3 }, 32, new[] { 1, 1, 1, 0, 3, 1, 2, 0, 4, 1, 3 });
     const string DeintPair = "pair get=0xA00004 set=0xA00005 sel=in:+4:4 if=in:+4:4=2 val=in:+8:4>out:+0,in:+40:4>out:+8";
-    const string VideoControlPair = "pair get=0xA00004 set=0xA00005 sel=in:+4:4 if=in:+4:4=6";
+    const string VideoControlPair = "pair get=0xA00004 set=0xA00005 sel=in:+4:4 if=in:+4:4=7";
 
     static string Reg(string name, int value) => $"registry device=1 name={name} str={value}";
 
