@@ -31,7 +31,7 @@ typedef struct { int adapter, primary, pending; char name[32], key[128], id[128]
 typedef struct { uint32_t lo, hi; int ok, unsup, badin, badout, notfound; } Family;
 typedef struct { char src; int off, len; } Sel;	/* src 'i': input payload, 'o': caller's output buffer */
 #define MAXV 16
-typedef struct { uint32_t get, set, reset; Sel gsel, ssel, val[MAXV], sif, when; int vout[MAXV], nval; unsigned long long sifval, whenval; } Pair;
+typedef struct { uint32_t get, set, reset; Sel gsel, ssel, val[MAXV], sif, when; int vout[MAXV], nval; unsigned long long sifval, whenval; uint32_t bit; } Pair;
 typedef struct Entry { char key[320]; unsigned char *v; int n; struct Entry *next; } Entry;
 
 /* DEVMODE as User32API declares it (dmBitsPerPel is a 16-bit field there): 156 bytes. */
@@ -191,6 +191,7 @@ static void load_file(const char *path) {
 			}
 			if (kv(t, n, "setif")) { p->sif = parse_sel(kv(t, n, "setif")); p->sifval = strtoull(strrchr(kv(t, n, "setif"), '=') + 1, 0, 0); }
 			if (kv(t, n, "if")) { p->when = parse_sel(kv(t, n, "if")); p->whenval = strtoull(strrchr(kv(t, n, "if"), '=') + 1, 0, 0); }
+			p->bit = num(kv(t, n, "bit"), 0);
 		} else if (!strcmp(w, "seed") && n > 1) {
 			int len = blob(t, n, b, sizeof b), size = num(kv(t, n, "size"), 0);
 			if (size > len && size <= (int)sizeof b) { memset(b + len, 0, size - len); len = size; }
@@ -303,7 +304,8 @@ static int engine(uint32_t code, int adapter, uint32_t index, unsigned char *pl,
 		if (supported[i] == code) return plen >= supported_at[i] + 4 && known(u32(pl + supported_at[i])) ? f->ok : f->unsup;
 	Pair *p = pair_of(code, pl, plen, &k);
 	if (p && k) {	/* Set (1) or reset (2) */
-		snprintf(pre, sizeof pre, "set %x %d %u ", p->get, adapter, index);
+		if (p->bit) snprintf(pre, sizeof pre, "bit %d %d %u ", (int)(p - pairs), adapter, index);	/* a bit line's own store */
+		else snprintf(pre, sizeof pre, "set %x %d %u ", p->get, adapter, index);
 		if (k == 2) { drop_prefix(pre); return f->ok; }	/* a reset clears every selector: its payload need not hold one */
 		if (selector(p->ssel, pl, plen, NULL, 0, sel) < 0) return f->badin;
 		snprintf(key, sizeof key, "%s%s", pre, sel);
@@ -336,6 +338,15 @@ static int engine(uint32_t code, int adapter, uint32_t index, unsigned char *pl,
 	if (st && !p->nval) memcpy(r, st->v, st->n);
 	for (int i = 0; st && i < p->nval; i++)
 		if (p->val[i].off + p->val[i].len <= st->n) memcpy(r + p->vout[i], st->v + p->val[i].off, p->val[i].len);
+	for (int i = 0; i < np; i++) {	/* bit=: a bit line's last Set turns its bits of the reply's word on or off */
+		Pair *q = &pairs[i]; Entry *b;
+		snprintf(key, sizeof key, "bit %d %d %u *", i, adapter, index);
+		if (q->bit && q->get == code && q->vout[0] + 4 <= len && (b = find(key)) && q->val[0].off + 4 <= b->n) {
+			uint32_t w = u32(r + q->vout[0]);
+			w = u32(b->v + q->val[0].off) ? w | q->bit : w & ~q->bit;
+			memcpy(r + q->vout[0], &w, 4);
+		}
+	}
 	memmove(out, r, len);
 	free(r);
 	return f->ok;
