@@ -340,8 +340,9 @@ static int engine(uint32_t code, int adapter, uint32_t index, unsigned char *pl,
 		if (p->val[i].off + p->val[i].len <= st->n) memcpy(r + p->vout[i], st->v + p->val[i].off, p->val[i].len);
 	for (int i = 0; i < np; i++) {	/* bit=: a bit line's last Set turns its bits of the reply's word on or off */
 		Pair *q = &pairs[i]; Entry *b;
+		if (!q->bit || q->get != code || q->vout[0] + 4 > len) continue;
 		snprintf(key, sizeof key, "bit %d %d %u *", i, adapter, index);
-		if (q->bit && q->get == code && q->vout[0] + 4 <= len && (b = find(key)) && q->val[0].off + 4 <= b->n) {
+		if ((b = find(key)) && q->val[0].off + 4 <= b->n) {
 			uint32_t w = u32(r + q->vout[0]);
 			w = u32(b->v + q->val[0].off) ? w | q->bit : w & ~q->bit;
 			memcpy(r + q->vout[0], &w, 4);
