@@ -283,7 +283,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             // fDeleteOld is false because the buffers hold only plain data from
                             // the previous call, not owned references.
                             Marshal.StructureToPtr(inputObj, this.inputBuffer, false);
-                            Marshal.StructureToPtr(outputObj, this.outputBuffer, false);
+                            if (outputObj != null)
+                            {
+                                Marshal.StructureToPtr(outputObj, this.outputBuffer, false);
+                            }
 
                             // useBDF selects the X2 packet, which also carries the bus, device and
                             // function numbers.
@@ -328,7 +331,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             // This creates a new boxed object of the same type from the output
                             // buffer. Callers must use the return value, because the object they
                             // passed is not updated.
-                            outputObj = Marshal.PtrToStructure(this.outputBuffer, outputObj.GetType());
+                            if (outputObj != null)
+                            {
+                                outputObj = Marshal.PtrToStructure(this.outputBuffer, outputObj.GetType());
+                            }
                         }
                     }
                     catch (Exception Ex)
