@@ -385,7 +385,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                     break;
             }
 
-            OSChangeDisplaySetting(deviceName, modeInfo, (int)ModeChangePurpose.FOR_ATTACH_OR_MODE_CHANGE_DEVICE, false);
+            changeReturnStatus = OSChangeDisplaySetting(deviceName, modeInfo, (int)ModeChangePurpose.FOR_ATTACH_OR_MODE_CHANGE_DEVICE, false);
 
             return changeReturnStatus;
         }
@@ -475,7 +475,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                         winOSType = (int)OSType.L64BIT;
                     }
                     else if (Kernel32API.Constants.I_OS_MAJOR_XP == majorVersion
-                        && Kernel32API.Constants.I_OS_MINOR_2K <= minorVersion)
+                        && Kernel32API.Constants.I_OS_MINOR_2K < minorVersion)
                     {
                         winOSType = (int)OSType.L32BIT;
                     }
