@@ -362,8 +362,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
             // other's data in them.
             lock (LockRegistryDriverCall)
             {
-                // The caller's array length is sent as ulDataSize, telling the driver the largest
-                // amount of data it may return.
+                // The caller's array length, capped at the value buffer size, is sent as
+                // ulDataSize, telling the driver the largest amount of data it may return.
                 binaryLength = registryValue.Length;
                 cmd = new Gdi32APICI.CWDDECMD_CIREGISTRYDATA();
                 cmd.InAndOut.pValueName = _registryNameGlobal;
@@ -375,7 +375,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 }
                 cmd.InAndOut.pData = _registryValueGlobal;
                 cmd.InAndOut.ulSize = (uint)Marshal.SizeOf(cmd.InAndOut);
-                cmd.InAndOut.ulDataSize = (uint)binaryLength;
+                cmd.InAndOut.ulDataSize = (uint)Math.Min(binaryLength, MaxBufferSize);
                 cmd.InAndOut.ulType = (uint)registryKeyType;
                 cmd.InAndOut.usDevice = (ushort)driverPathOption;
                 // The option is also sent as its character code: option 3 becomes '3', which is
@@ -389,6 +389,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                                     cmd,
                                     outData,
                                     ref retVal);
+                Marshal.FreeCoTaskMem(cmd.InAndOut.pValueName);
+                Marshal.FreeCoTaskMem(cmd.InAndOut.pSubSection);
                 if (0 == retVal)
                 {
                     // The driver's reported size controls the copy. Marshal.Copy throws if it
@@ -447,6 +449,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 // The value is staged in the shared value buffer before the command is built, so
                 // binaryLength must not exceed MaxBufferSize. This happens inside the lock, so no
                 // concurrent read can reuse the buffer in the meantime.
+                if (binaryLength > MaxBufferSize)
+                    return (int)EDISPLAY.DH_ERROR_INVALID_VIDEO_PARAMETERS;
                 Marshal.Copy(registryValue, 0, _registryValueGlobal, binaryLength);
                 int InAndOutDataSize = Marshal.SizeOf(cmd.InAndOut);
                 // The header size covers the whole command, the header plus the registry data. The
@@ -469,6 +473,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 cmd.InAndOut.usDevice = (ushort)driverPathOption;
                 cmd.InAndOut.usDeviceAsciiCode = (ushort)(driverPathOption + (int)'0');
 
+                IntPtr valueName = cmd.InAndOut.pValueName, subSection = cmd.InAndOut.pSubSection;
                 // With usingBDF the call is addressed through the BDF data. Otherwise the adapter
                 // index and display name are used.
                 if (usingBDF)
@@ -485,6 +490,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                                     cmd,
                                     cmd.InAndOut,
                                     ref retVal);
+                Marshal.FreeCoTaskMem(valueName);
+                Marshal.FreeCoTaskMem(subSection);
 
             }
 
@@ -647,7 +654,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             // template.
             cmd.InAndOut = userSelections;
 
-            userSelections = (Gdi32APICI.CIUSERSELECTIONS)EscapeCall.DoOneDriverCall(
+            EscapeCall.DoOneDriverCall(
                                                     adapterIndex,
                                                     displayName,
                                                     (uint)Demdrv.CIESCAPEFUNCIONID.EFID_SET_PERSISTENCE,
@@ -1399,8 +1406,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
             lock (LockRegistryDriverCall)
             {
-                // This has the same buffer rules as the non-BDF read: the array length is sent as
-                // the capacity, and the reported size must fit in the array.
+                // This has the same buffer rules as the non-BDF read: the array length, capped at
+                // the value buffer size, is sent as the capacity, and the reported size must fit
+                // in the array.
                 binaryLength = registryValue.Length;
                 cmd = new Gdi32APICI.CWDDECMD_CIREGISTRYDATA();
                 cmd.InAndOut.pValueName = _registryNameGlobal;
@@ -1412,7 +1420,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 }
                 cmd.InAndOut.pData = _registryValueGlobal;
                 cmd.InAndOut.ulSize = (uint)Marshal.SizeOf(cmd.InAndOut);
-                cmd.InAndOut.ulDataSize = (uint)binaryLength;
+                cmd.InAndOut.ulDataSize = (uint)Math.Min(binaryLength, MaxBufferSize);
                 cmd.InAndOut.ulType = (uint)registryKeyType;
                 cmd.InAndOut.usDevice = (ushort)driverPathOption;
                 cmd.InAndOut.usDeviceAsciiCode = (ushort)(driverPathOption + (int)'0');
@@ -1423,6 +1431,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 // registry command itself is the same as in the non-BDF overload.
                 outData = (Gdi32APICI.CIREGISTRYDATA)EscapeCall.DoOneDriverCall(adapterIndex, displayName, (uint)Demdrv.CIESCAPEFUNCIONID.EFID_READ_REGISTRY_VALUE,
                                                                             cmd, outData, ref retVal, BDF, useBDF);
+                Marshal.FreeCoTaskMem(cmd.InAndOut.pValueName);
+                Marshal.FreeCoTaskMem(cmd.InAndOut.pSubSection);
                 if (0 == retVal)
                 {
                     Marshal.Copy(outData.pData, registryValue, 0, (int)outData.ulDataSize);
