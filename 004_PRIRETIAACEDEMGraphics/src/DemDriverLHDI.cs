@@ -161,9 +161,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
         {
             int status = 0;
             Gdi32APIDI.CWDDECMD_DI_ADAPTERADJUSTINFO cmd = new Gdi32APIDI.CWDDECMD_DI_ADAPTERADJUSTINFO();
+            cmd.InAndOut = adapterAdjustInput;
 
-            // Only the header is sent, and adapterAdjustInfo is overwritten regardless of status.
-            adapterAdjustInfo = (Gdi32APIDI.DI_ADAPTERADJUSTINFO)EscapeCall.DoOneDriverCall(adapterIndex, displayName, Gdi32APIDI.DI_ESCAPE_GET_ADAPTER_ADJUSTINFO, cmd.cmd, adapterAdjustInfo, ref status);
+            // The input selects which adjustment is described, and adapterAdjustInfo is overwritten regardless of status.
+            adapterAdjustInfo = (Gdi32APIDI.DI_ADAPTERADJUSTINFO)EscapeCall.DoOneDriverCall(adapterIndex, displayName, Gdi32APIDI.DI_ESCAPE_GET_ADAPTER_ADJUSTINFO, cmd, adapterAdjustInfo, ref status);
 
             return status;
         }
