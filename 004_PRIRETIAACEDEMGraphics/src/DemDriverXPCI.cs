@@ -451,8 +451,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             cmdRegistryData.cmd.ulSize = (uint)ulByteCount;
                             cmdRegistryData.cmd.ulEscape32 = Gdi32APICI.CWDDE_CI_REGISTRY_DATA_GET;
 
+                            IntPtr valueName = Marshal.StringToCoTaskMemAnsi(registryKey);
                             cmdRegistryData.InAndOut.pValueName = this._registryNameGlobal;
-                            cmdRegistryData.InAndOut.pValueName = Marshal.StringToCoTaskMemAnsi(registryKey);
+                            cmdRegistryData.InAndOut.pValueName = valueName;
                             cmdRegistryData.InAndOut.pData = this._registryValueGlobal;
                             cmdRegistryData.InAndOut.ulSize = (uint)ulInSize;
                             cmdRegistryData.InAndOut.ulDataSize = (uint)binaryLength;
@@ -472,6 +473,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                             functionReturn = Gdi32APICI.ExtEscapeX(hdc,
                                 Gdi32APICI.DrvEscapeCWDDECI, ulByteCount, ref cmdRegistryData, ulInSize, ref RegistryData);
+                            Marshal.FreeCoTaskMem(valueName);
 
                             if (functionReturn == 0)
                             {
@@ -558,8 +560,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             cmdRegistryData.cmd.ulSize = (uint)ulByteCount;
                             cmdRegistryData.cmd.ulEscape32 = Gdi32APICI.CWDDE_CI_REGISTRY_DATA_SET;
 
+                            IntPtr valueName = Marshal.StringToCoTaskMemAnsi(registryKey);
                             cmdRegistryData.InAndOut.pValueName = this._registryNameGlobal;
-                            cmdRegistryData.InAndOut.pValueName = Marshal.StringToCoTaskMemAnsi(registryKey);
+                            cmdRegistryData.InAndOut.pValueName = valueName;
                             cmdRegistryData.InAndOut.pData = RegistryArray;
                             cmdRegistryData.InAndOut.ulSize = (uint)ulInSize;
                             cmdRegistryData.InAndOut.ulDataSize = (uint)binaryLength;
@@ -573,6 +576,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             functionReturn = Gdi32APICI.ExtEscapeX(hdc,
                                 Gdi32APICI.DrvEscapeCWDDECI, ulByteCount, ref cmdRegistryData, ulInSize, 
                                 ref cmdRegistryData.InAndOut);
+                            Marshal.FreeCoTaskMem(valueName);
 
                             DeleteHDC(hdc);
                         }
@@ -2243,8 +2247,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
                                 functionReturn = UpdateIndexField(displayName, BDF, ref cmdRegistryData.cmd.ulIndex);
                             }
 
+                            IntPtr valueName = Marshal.StringToCoTaskMemAnsi(registryKey);
                             cmdRegistryData.InAndOut.pValueName = this._registryNameGlobal;
-                            cmdRegistryData.InAndOut.pValueName = Marshal.StringToCoTaskMemAnsi(registryKey);
+                            cmdRegistryData.InAndOut.pValueName = valueName;
                             cmdRegistryData.InAndOut.pData = this._registryValueGlobal;
                             cmdRegistryData.InAndOut.ulSize = (uint)ulInSize;
                             cmdRegistryData.InAndOut.ulDataSize = (uint)binaryLength;
@@ -2263,6 +2268,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             {
                                 functionReturn = Gdi32APICI.ExtEscapeX(hdc,
                                     Gdi32APICI.DrvEscapeCWDDECI, ulByteCount, ref cmdRegistryData, ulInSize, ref RegistryData);
+                                Marshal.FreeCoTaskMem(valueName);
+                                valueName = IntPtr.Zero;
 
                                 if (functionReturn == 0)
                                 {
@@ -2279,6 +2286,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                                     }
                                 }
                             }
+                            Marshal.FreeCoTaskMem(valueName);
                             DeleteHDC(hdc);
                         }
                         else
