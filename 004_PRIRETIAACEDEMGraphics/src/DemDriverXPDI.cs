@@ -377,10 +377,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
 			{
 				CWDDECMD_DI_ADAPTERADJUSTINFO gdiCmd = new CWDDECMD_DI_ADAPTERADJUSTINFO();
 
-				int cmdLength = Marshal.SizeOf<CWDDECMD>(gdiCmd.cmd);
-				// The output length is taken from the input structure's size, so the output and
-				// input layouts must agree in size.
-				int outputLength = Marshal.SizeOf<DI_ADAPTERADJUSTINPUT>(gdiCmd.InAndOut);
+				int cmdLength = Marshal.SizeOf<CWDDECMD_DI_ADAPTERADJUSTINFO>(gdiCmd);
+				// The output length is taken from the info structure that the driver fills.
+				int outputLength = Marshal.SizeOf<DI_ADAPTERADJUSTINFO>(adapterAdjustInfo);
 				gdiCmd.InAndOut = adapterAdjustInput;
 
 				gdiCmd.cmd.ulSize = (uint)cmdLength;
@@ -388,7 +387,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
 				// The driver writes straight into the caller's structure, not into the combined
 				// command.
-				ret = ExtEscapeX(hDC, (int)DisplayDriver.PRIRETIA_ESCAPE_CODE, cmdLength, ref gdiCmd.cmd, outputLength, ref adapterAdjustInfo);
+				ret = ExtEscapeX(hDC, (int)DisplayDriver.PRIRETIA_ESCAPE_CODE, cmdLength, ref gdiCmd, outputLength, ref adapterAdjustInfo);
 
 				DeleteHDC(hDC);
 			}

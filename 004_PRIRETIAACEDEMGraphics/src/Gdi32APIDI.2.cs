@@ -186,9 +186,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        internal static int ExtEscapeX(IntPtr hDC, int nEscape, int inputSize, ref CWDDECMD InputData, int outputSize, ref DI_ADAPTERADJUSTINFO OutputData)
+        internal static int ExtEscapeX(IntPtr hDC, int nEscape, int inputSize, ref CWDDECMD_DI_ADAPTERADJUSTINFO InputData, int outputSize, ref DI_ADAPTERADJUSTINFO OutputData)
         {
-            if (DemTracing.Enabled) DemTracing.TraceCall(InputData.ulEscape32, inputSize, InputData, outputSize);
+            if (DemTracing.Enabled) DemTracing.TraceCall(InputData.cmd.ulEscape32, inputSize, InputData, outputSize);
 
             int result = ExtEscape(hDC, nEscape, inputSize, ref InputData, outputSize, ref OutputData);
 

@@ -1309,7 +1309,7 @@ internal const uint MAX_NUM_XDTV_MODE = 10;
 		[DllImport ("gdi32.dll")]
 		private extern static int ExtEscape(IntPtr hDC, int nEscape, int inputSize, ref CWDDECMD InputData, int outputSize, ref DI_ADAPTERADJUSTCAPS OutputData);
 		[DllImport ("gdi32.dll")]
-		private extern static int ExtEscape(IntPtr hDC, int nEscape, int inputSize, ref CWDDECMD InputData, int outputSize, ref DI_ADAPTERADJUSTINFO OutputData);
+		private extern static int ExtEscape(IntPtr hDC, int nEscape, int inputSize, ref CWDDECMD_DI_ADAPTERADJUSTINFO InputData, int outputSize, ref DI_ADAPTERADJUSTINFO OutputData);
 		[DllImport ("gdi32.dll")]
 		private extern static int ExtEscape(IntPtr hDC, int nEscape, int inputSize, ref CWDDECMD_DI_ADAPTERADJUSTDATA InputData, int outputSize, ref OUTPUTLONG OutputData);
 		[DllImport ("gdi32.dll")]
