@@ -166,7 +166,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 				input.InAndOut = new Gdi32APIPM.CWDDEPM_SETBATTERYLEVEL();
 				input.InAndOut = setbatteryLevel;
 				int cbInput = Marshal.SizeOf(input);
-				int cbOutput = Marshal.SizeOf(setbatteryLevel);
+				int cbOutput = 0;
 
 				// set the cmd values
 				input.cmd.ulSize = ((uint)(cbInput));
