@@ -18,8 +18,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
         }
 
         /// <summary>
-        /// Reads saturation, temperature and hue for one display. A feature whose read fails keeps
-        /// the zeroed defaults from the fresh struct. The result is the first nonzero code among
+        /// Reads saturation, temperature and hue for one display. A feature whose range read fails
+        /// keeps the zeroed defaults from the fresh struct. The result is the first nonzero code among
         /// the three reads, in that order.
         /// </summary>
         public int GetDeviceCommon2DisplayDataAndInfo(int demAdapterIndex, int displayIndex, ref DeviceCommon2InfoStruct deviceCommon2Info)
@@ -36,9 +36,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 //Saturation
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Saturation, ref displayInfo, ref displayData, ref adjustable);
-                // The fields are filled only on success, so a failed feature reports Adjustable
-                // false and all values as zero.
-                if (retCodeSingle == 0)
+                // The fields are filled on success or a missing current value, so a feature whose
+                // range read failed reports Adjustable false and all values as zero.
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Saturation, displayInfo, displayData, adjustable);
                 }
@@ -48,7 +48,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 //Temperature
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Temperature, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Temperature, displayInfo, displayData, adjustable);
                 }
@@ -56,7 +56,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 //Tint/Hue
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Tint, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Hue, displayInfo, displayData, adjustable);
                 }
@@ -69,7 +69,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 throw new Exception(ex.Message);
             }
             // A missing current value is not treated as an error for the caller. It only counts if
-            // it is the first error recorded, and the affected feature still stays zeroed.
+            // it is the first error recorded.
             if (((int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA) == retCode)
             {
                 retCode = 0;

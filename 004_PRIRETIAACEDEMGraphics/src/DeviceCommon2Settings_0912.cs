@@ -14,7 +14,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
         /// <summary>
         /// Same rules as the three-feature version, extended to brightness and contrast. The first
-        /// nonzero code wins, and a failed feature stays zeroed.
+        /// nonzero code wins, and a feature whose range read fails stays zeroed.
         /// </summary>
         public int GetDeviceCommon2DisplayDataAndInfo(int demAdapterIndex, int displayIndex, ref DeviceCommon2InfoStruct2 deviceCommon2Info)
         {
@@ -29,7 +29,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 //Saturation
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Saturation, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Saturation, displayInfo, displayData, adjustable);
                 }
@@ -37,7 +37,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 //Temperature
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Temperature, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Temperature, displayInfo, displayData, adjustable);
                 }
@@ -45,7 +45,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 //Tint/Hue
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Tint, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Hue, displayInfo, displayData, adjustable);
                 }
@@ -53,7 +53,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 //Brightness
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Brightness, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Brightness, displayInfo, displayData, adjustable);
                 }
@@ -61,7 +61,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 //Contrast
                 retCodeSingle = GetOneItemFromDI(demAdapterIndex, displayIndex, (int)Constants.DEMDeviceCommon2FeatureID.Contrast, ref displayInfo, ref displayData, ref adjustable);
-                if (retCodeSingle == 0)
+                if (retCodeSingle == 0 || retCodeSingle == (int)Constants.DEMReturnedErrorCode.DEM_E_DI_CURRENTDATA_NA)
                 {
                     GenerateOneSingleItem(ref deviceCommon2Info.Contrast, displayInfo, displayData, adjustable);
                 }
