@@ -126,7 +126,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 Gdi32APIDI.DISPLAYCONFIG displayConfig = new Gdi32APIDI.DISPLAYCONFIG();
                 displayConfig.ulSize = (uint)Marshal.SizeOf(displayConfig);
-                demStatus = DemDI.DIGetDisplayConfig(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, ref displayConfig);
+                if (demStatus == Gdi32APIDI.DI_SUCCESS)
+                    demStatus = DemDI.DIGetDisplayConfig(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, ref displayConfig);
 
                 // A null array skips the write entirely, and the current driver status is
                 // returned.
@@ -193,7 +194,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 Gdi32APIDI.DISPLAYCONFIG displayConfig = new Gdi32APIDI.DISPLAYCONFIG();
                 displayConfig.ulSize = (uint)Marshal.SizeOf(displayConfig);
-                demStatus = DemDI.DIGetDisplayConfig(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, ref displayConfig);
+                if (demStatus == Gdi32APIDI.DI_SUCCESS)
+                    demStatus = DemDI.DIGetDisplayConfig(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, ref displayConfig);
 
                 if (demStatus == Gdi32APIDI.DI_SUCCESS)
                 {
