@@ -101,8 +101,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
         /// <summary>
         /// Feature 1 has a fixed range of 100 to 200 in steps of 1, and a missing default or
-        /// current value falls back to 150. Support is set only when NA is absent or equal to 1, so
-        /// an NA value other than 1 keeps the caller's value.
+        /// current value falls back to 150. Support is false when NA is equal to 1 and true
+        /// otherwise, including when NA is absent.
         /// </summary>
         private int GetDisplayVAFeatureSettings(int demAdapterIndex, int controllerIndex, int displayIndex, ref DisplayVADataStruct displayAdjustData)
         {
@@ -115,8 +115,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             int tmp = 0;
             if (GetOneIntFromRegistry(demAdapterIndex, "LRTCEnable_NA", ref tmp))
             {
-                if (1 == tmp)
-                    displayAdjustData.Support = false;
+                displayAdjustData.Support = (1 != tmp);
             }
             else
                 displayAdjustData.Support = true;
