@@ -400,7 +400,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
         /// <summary>
         /// The unsigned casts turn negative inputs into large values. The result of the driver call
-        /// is discarded, and the method always returns 0.
+        /// is returned to the caller.
         /// </summary>
         public int SetTV2DisplayLimitsInfo(int demAdapterIndex, int displayIndex, TV2DisplayLimitsInfoStruct displayLimitsInfo)
         {
@@ -410,16 +410,17 @@ namespace PRIRETIA.ACE.DEM.Graphics
             tempDisplayLimitsInfo.ulMaxVResolution = (uint)displayLimitsInfo.MaxResolutionY;
             tempDisplayLimitsInfo.ulMaxRefresh = (uint)displayLimitsInfo.MaxRefreshRate;
             tempDisplayLimitsInfo.ulUsePRIRETIAOverride = (uint)displayLimitsInfo.UsePRIRETIAOverride;
+            int retCode = 0;
             try
             {
-              DemDI.DISetDisplayLimits(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, tempDisplayLimitsInfo);
+              retCode = DemDI.DISetDisplayLimits(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, tempDisplayLimitsInfo);
             }
             catch (Exception exception)
             {
                 throw new Exception(exception.Message);
             }
 
-            return 0;
+            return retCode;
         }
     }
 }
