@@ -101,10 +101,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
 				if ((0 == retVal) && (CIVLDMode.ulRetCode == 0) && (0 < (CIVLDMode.ulFlags & 0x4)))
 				{
-					// This sets Supported early, and the participant loop below can only set it to
-					// true again. The effect is that any bit-0x4 success reports Supported,
-					// whether or not this adapter is in possibleParticipants.
-					veryLargeDesktopInfo.Supported		 = true;
+					// Supported stays false here; the participant loop below sets it to true
+					// only when this adapter's own index appears in possibleParticipants.
+					veryLargeDesktopInfo.Supported		 = false;
 					veryLargeDesktopInfo.DefaultStatus	 = false;
 					veryLargeDesktopInfo.Mode			 = (int)CIVLDMode.ulVLDMode;	
 					// candidatesDriverID and candidatesDriverGUID must come from an earlier
