@@ -522,8 +522,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
         /// <summary>
         /// Walks aspects, then features, then properties, and writes every WriteRead entry that has
-        /// a name. A null value is written as a single space. Per-key failures are ignored, and 0
-        /// is always returned.
+        /// a name. A null value is written as a single space. Writing continues past per-key
+        /// failures, and the first failure status is returned, or 0 when all succeed.
         /// </summary>
         internal int Set3D(int demAdapterIndex, int driverPathOption, AspectSetting[] aspectInfo)
         {
@@ -532,6 +532,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             int nProperties = 0;
             string propertyName, subKey, propertyValue;
             int i, j, k;
+            int statusCode = 0;
 
             try
             {
@@ -555,9 +556,13 @@ namespace PRIRETIA.ACE.DEM.Graphics
                                     subKey = aspectInfo[i].FeatureList[j].PropertyList[k].WriteRead.SubKeyName;
                                     propertyValue = aspectInfo[i].FeatureList[j].PropertyList[k].WriteRead.PropertyValue != null ? aspectInfo[i].FeatureList[j].PropertyList[k].WriteRead.PropertyValue : " ";
 
-                                    SetOne3D(demAdapterIndex, driverPathOption, subKey,
+                                    int keyStatus = SetOne3D(demAdapterIndex, driverPathOption, subKey,
                                         propertyName, 
                                         propertyValue);
+                                    if (statusCode == 0)
+                                    {
+                                        statusCode = keyStatus;
+                                    }
                                 }
                             }
                         }
@@ -568,7 +573,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 throw new Exception(e.Message);
             }
-            return 0;
+            return statusCode;
         }
 
         // Get all the keys in the property sheet
@@ -650,15 +655,16 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
         private int SetOne3D(int demAdapterIndex, int driverPathOption, string subKey, string propertyName, string propertyValue)
         {
+            int statusCode = 0;
             try
             {
-                DemCI.CISetRegistryStringValue(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), driverPathOption, subKey, propertyName, propertyValue);
+                statusCode = DemCI.CISetRegistryStringValue(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), driverPathOption, subKey, propertyName, propertyValue);
             }
             catch (Exception e) // Unexpected Error Handling
             {
                 throw new Exception(e.Message);
             }
-            return 0;
+            return statusCode;
         }
 
         private int GetOne3D(int demAdapterIndex, int driverPathOption, string subKey, string propertyName, ref string propertyValue)
@@ -669,15 +675,16 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 return 0;
             }
+            int statusCode = 0;
             try
             {
-                DemCI.CIGetRegistryStringValue(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), driverPathOption, subKey, propertyName, ref propertyValue);
+                statusCode = DemCI.CIGetRegistryStringValue(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), driverPathOption, subKey, propertyName, ref propertyValue);
             }
             catch (Exception e) // Unexpected Error Handling
             {
                 throw new Exception(e.Message);
             }
-            return 0;
+            return statusCode;
         }
 
         /// <summary>

@@ -74,10 +74,10 @@ public class DriverSettingsJobsTests
         Assert.Equal(0, settings.Set(0, 65535, "K", 3));
         Assert.Equal(-8, settings.Set(0, 65536, "K", 3));
         Assert.Equal(1, i);
-        // A key the driver does not have: not found (7), the value stays; a string read gives "" and 0.
+        // A key the driver does not have: not found (7), the value stays; a string read gives "" and 7 too.
         Assert.Equal(7, settings.Get(0, "Missing", ref i));
         Assert.Equal(1, i);
-        Assert.Equal(0, settings.Get(0, "Missing", ref s));
+        Assert.Equal(7, settings.Get(0, "Missing", ref s));
         Assert.Equal("", s);
         // 1010: no bus (-1) or a bus with no adapter fails a DWORD read.
         Assert.Equal(-1, v1010.Get(0, new BDFDataStruct { BusNo = -1 }, "K", ref i));
