@@ -324,8 +324,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 // Any value the caller put in keyValue is overwritten with a 1024-character
                 // null-filled buffer before the read, so it never acts as a default or input.
                 keyValue = new string('\0', STRING_MAX_LEN);
-                // The return value reflects only GetOne3D, which always returns NOERROR unless it
-                // throws, so a failed registry read is not shown in iRetVal.
+                // The return value reflects GetOne3D, which passes on the result of the registry
+                // read, so a failed registry read is shown in iRetVal.
                 iRetVal = GetOne3D(demAdapterIndex, BDF, driverPathOption, subKey, keyName, ref keyValue);
             }
             catch (System.Exception exception)
@@ -396,8 +396,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
             try
             {
-                // SetOne3D always returns NOERROR unless it throws, so this method's result only
-                // distinguishes a rejected path (-8) from success.
+                // The result of SetOne3D is the result of the registry write.
                 iRetVal = SetOne3D(demAdapterIndex, BDF, driverPathOption, subKey, keyName, keyValue);
             }
             catch (System.Exception exception)
@@ -425,6 +424,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             int iNoOfAspects = 0;
             int iNoOfFeatures = 0;
             int iNoOfProperties = 0;
+            int iRetVal = (int)DemEnums.DemDriverReturnValues.NOERROR;
 
             try
             {
@@ -457,8 +457,12 @@ namespace PRIRETIA.ACE.DEM.Graphics
                                 string propertyValue =
                                     aspectInfo[iAspectCount].FeatureList[iFeatureCount].PropertyList[iPropertyCount].WriteRead.PropertyValue ?? " ";
 
-                                //set One Property.
-                                SetOne3D(demAdapterIndex, BDF, driverPathOption, subKeyName, propertyName, propertyValue);
+                                //set One Property; the first failure is kept.
+                                int iKeyRetVal = SetOne3D(demAdapterIndex, BDF, driverPathOption, subKeyName, propertyName, propertyValue);
+                                if (iRetVal == (int)DemEnums.DemDriverReturnValues.NOERROR)
+                                {
+                                    iRetVal = iKeyRetVal;
+                                }
                             }
                         }
                     }
@@ -469,7 +473,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 throw new System.Exception(exception.Message);
             }
 
-            return (int) DemEnums.DemDriverReturnValues.NOERROR;
+            return iRetVal;
         }
 
         /// <summary>
@@ -581,9 +585,11 @@ namespace PRIRETIA.ACE.DEM.Graphics
         /// <returns> whether set properly. </returns>
         int SetOne3D(int demAdapterIndex, BDFDataStruct BDF, int driverPathOption, string subKey, string propertyName, string propertyValue)
         {
+            int iRetVal = DemConstUtillFunctions.IntInitData;
+
             try
             {
-                DemCI.CISetRegistryStringValue(demAdapterIndex,
+                iRetVal = DemCI.CISetRegistryStringValue(demAdapterIndex,
                     AdapterInformation.GetDeviceName(demAdapterIndex), 
                     BDF, driverPathOption, subKey, propertyName, propertyValue);
             }
@@ -592,7 +598,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 throw new System.Exception(exception.Message);
             }
 
-            return (int)DemEnums.DemDriverReturnValues.NOERROR;
+            return iRetVal;
         }
 
         /// <summary>
@@ -614,11 +620,13 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 return (int)DemEnums.DemDriverReturnValues.NOERROR;
             }
 
+            int iRetVal = DemConstUtillFunctions.IntInitData;
+
             try
             {
-                // The result of the registry read is discarded, so this method reports NOERROR
-                // whether or not the value existed.
-                DemCI.CIGetRegistryStringValue(demAdapterIndex,
+                // The result of the registry read is returned, so a missing value or failed
+                // read is reported to the caller.
+                iRetVal = DemCI.CIGetRegistryStringValue(demAdapterIndex,
                     AdapterInformation.GetDeviceName(demAdapterIndex), 
                     BDF, driverPathOption, subKey, propertyName, ref propertyValue);
             }
@@ -627,7 +635,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 throw new System.Exception(exception.Message);
             }
 
-            return (int)DemEnums.DemDriverReturnValues.NOERROR;
+            return iRetVal;
         }
 
         /// <summary>
