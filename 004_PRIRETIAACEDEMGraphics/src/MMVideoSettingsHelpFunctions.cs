@@ -83,10 +83,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
             // both arguments always name the same adapter.
             result = this.demVAhelp.VAGetVideoAdjustInfo(demAdapterIndex, this.adapterInfoHelp.GetDeviceName(demAdapterIndex), ref adjustInformation, BDF, bdfValid);
 
-            // The 64 entries are converted both when the call returns 0 and when the driver
-            // reports no adjustments at all. Only a failing call that still reports one or more
-            // adjustments yields an empty array.
-            if ((result == 0) || (adjustInformation.ulNumOfAdjustment == 0))
+            // The 64 entries are converted only when the call returns 0. A failing call yields an
+            // empty array.
+            if (result == 0)
             {
                // The size is fixed at 64 to match the fixed Adjustment block returned by the
                // driver, whatever ulNumOfAdjustment says.

@@ -55,10 +55,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 retval = this.DemVA.VAGetVideoAdjustInfo(demAdapterIndex, this.AdapterInformation.GetDeviceName(demAdapterIndex), ref lpadjsStruct);
 
-                // The full set of 64 entries is converted only when the call returns 0 or reports
-                // no adjustments. Otherwise the caller gets an empty array and the raw return
-                // value.
-                if (retval == 0 || lpadjsStruct.ulNumOfAdjustment == 0)
+                // The full set of 64 entries is converted only when the call returns 0. Otherwise
+                // the caller gets an empty array and the raw return value.
+                if (retval == 0)
                 {
                     mMVideoData = new MMVideoDataStruct[MaxVideoAdjustItems];
                     // This is true when the driver reports adjustments as not enabled. In that
