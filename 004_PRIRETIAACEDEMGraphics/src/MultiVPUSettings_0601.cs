@@ -73,11 +73,12 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 if (multiVPUInfo.CurrentStatus)
                 {
                     slaveBit = (uint)ConvertToDriverBit(demAdapterIndex, multiVPUInfo.CurrentSlaveIndex);
-                    // Any value stored here is overwritten by the set call below, so an unresolved
-                    // slave still goes to the driver with bit 0.
+                    // An unresolved slave is reported as an error and is not passed to the
+                    // driver.
                     if (0 == slaveBit)   // selected slave null
                     {
                         panelErrors = 1;
+                        return panelErrors;
                     }
                 }
 

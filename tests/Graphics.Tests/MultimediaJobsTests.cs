@@ -130,15 +130,15 @@ public class MultimediaJobsTests
         Assert.Equal(0, mvpu.GetMultiVPUInfo(0, ref info));
         Assert.False(info.Supported);
 
-        // Linking to a DEM index the caps do not list sends bit 0, which unlinks.
+        // Linking to a DEM index the caps do not list fails with 1 and leaves the link as it was.
         mvpu = Feature<IDEMMultiVPUSettings_0601>(Start(MvpuStatus(1), MvpuCaps(Path1), MvpuPair));
         info.CurrentStatus = true;
         info.CurrentSlaveIndex = 1;
         mvpu.SetMultiVPUInfo(0, ref info);
         info.CurrentSlaveIndex = 7;
-        Assert.Equal(0, mvpu.SetMultiVPUInfo(0, ref info));
+        Assert.Equal(1, mvpu.SetMultiVPUInfo(0, ref info));
         Assert.Equal(0, mvpu.GetMultiVPUInfo(0, ref info));
-        Assert.False(info.CurrentStatus);
+        Assert.True(info.CurrentStatus);
     }
 
     [Fact]
