@@ -168,9 +168,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 setUserState.ulUserState = (uint)userStateType;
                 setUserState.ulMemoryClock = (uint)requestedMemoryClock;
                 setUserState.ulEngineClock = (uint)requestedCoreClock;
-                // The driver result is not captured, so this method always returns 0 unless an
-                // exception is thrown.
-                DemPM.PMSetUserStates(demAdapterIndex, AdapterInformation.GetDeviceName (demAdapterIndex), setUserState);
+                // The driver result is captured and returned to the caller.
+                rtnCMD = DemPM.PMSetUserStates(demAdapterIndex, AdapterInformation.GetDeviceName (demAdapterIndex), setUserState);
             }
             catch (Exception error)
             {
