@@ -399,16 +399,13 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 }
 
                 onePRIRETIAAdapterInfoData = tmpPRIRETIAAdapterInfoData;
-                // The value is appended when the index is at or past Count. Indexes that arrive
-                // out of order are therefore appended at the end, not stored at their own index.
-                if (PRIRETIAAdapterInfoData.Count <= demTargetAdapterIndex)
+                // The list is padded with default entries up to the index, so each value is
+                // stored at its own index even when indexes arrive out of order.
+                while (PRIRETIAAdapterInfoData.Count <= demTargetAdapterIndex)
                 {
-                    PRIRETIAAdapterInfoData.Add(tmpPRIRETIAAdapterInfoData);
+                    PRIRETIAAdapterInfoData.Add(new PRIRETIAAdapterInfoDataStruct());
                 }
-                else
-                {
-                    PRIRETIAAdapterInfoData[demTargetAdapterIndex] = tmpPRIRETIAAdapterInfoData;
-                }
+                PRIRETIAAdapterInfoData[demTargetAdapterIndex] = tmpPRIRETIAAdapterInfoData;
             }
             catch (Exception excep)
             {
@@ -743,6 +740,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                     if (DRIVER_INDEX_ERROR == activeAdapterIndex)
                     {
                         res = DRIVER_INDEX_ERROR;
+                        return bIsHeadless;
                     }
                     else
                     {
