@@ -33,7 +33,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 			this.VidMemHCLKFactor.Add("DDR4", (uint)2);
 			this.VidMemHCLKFactor.Add("GDDR4", (uint)2);
 			this.VidMemHCLKFactor.Add("GDDR5", (uint)4);
-			this.VidMemHCLKFactor.Add("GDDR6", (uint)2);
+			this.VidMemHCLKFactor.Add("GDDR6", (uint)8);
 			this.VidMemHCLKFactor.Add("HBM", (uint)2);
 
 			this.MaxDPMClockOnlyMemoryList = new List<string>();
