@@ -200,6 +200,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 dataStatus = GetPRIRETIAAllPossibleModeListInfoLH(demAdapterIndex_, currentDriverMapping_, otherDriverMapping_, otherDriverMode_, largeDesktopSupportedType_, devicePanningControl_,
                                                              out modeList_);
+                if (dataStatus >= 0)
+                {
+                    dataStatus = 0;
+                }
             }
             else
             {
@@ -834,6 +838,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             {
                 String displayName = AdapterInformation.GetDeviceName(demAdapterIndex_);
                 User32API.DEVMODE adapterDevmode = new User32API.DEVMODE();
+                adapterDevmode.dmSize = (short)Marshal.SizeOf(adapterDevmode);
                 User32API.EnumDisplaySettings(displayName, ConstantsDI.ENUM_CURRENT_SETTINGS, ref adapterDevmode);
 
                 priretiaModeInfo_.RefreshRate = adapterDevmode.dmDisplayFrequency;
@@ -1436,6 +1441,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
             bool unConnected = false;
             try
             {
+                priretiaDMInfo_.NumOffConnectedDisplays = 0;
                 for (int i = 0; i < priretiaDMInfo_.NumSupportedDisplays; i++)
                 {
                     result = false;
@@ -1892,9 +1898,12 @@ namespace PRIRETIA.ACE.DEM.Graphics
                         dataStatus = -1;
                     }
 
-                    // The status from ValidControllerIndex decides the early return, so only its
-                    // failure stops the conversion here.
-                    dataStatus = ValidControllerIndex(priretiaDMInfo_);
+                    // Any failure found above or in ValidControllerIndex stops the conversion
+                    // here.
+                    if (0 == dataStatus)
+                    {
+                        dataStatus = ValidControllerIndex(priretiaDMInfo_);
+                    }
                     if (dataStatus != 0)
                         return dataStatus;
 
@@ -2220,9 +2229,8 @@ namespace PRIRETIA.ACE.DEM.Graphics
                     {
                         if ((currentDriverMapping_[i].DisplayIndexList != null) && (currentDriverMapping_[i].ControllerIndex >= 0))
                         {
-                            // The uint map still receives a value cast to byte, so display bits
-                            // above 7 are lost here as well.
-                            dalDriverMap_.aucDisplayMap[currentDriverMapping_[i].ControllerIndex] = (byte)(GenerateDALDisplaysVectorFromACEDisplayMapping(currentDriverMapping_[i]));
+                            // The uint map receives the full display vector.
+                            dalDriverMap_.aucDisplayMap[currentDriverMapping_[i].ControllerIndex] = (uint)(GenerateDALDisplaysVectorFromACEDisplayMapping(currentDriverMapping_[i]));
                             dalDriverMap_.ucControllers = (byte)(dalDriverMap_.ucControllers + (byte)(Math.Pow(2, currentDriverMapping_[i].ControllerIndex)));
                         }
                     }
