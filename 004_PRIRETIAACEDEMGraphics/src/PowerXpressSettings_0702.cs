@@ -111,9 +111,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 if (featureSupported.Equals(true))
                 {
                     Gdi32APIPM.CWDDEPM_POWERSOURCE powerSownce = new Gdi32APIPM.CWDDEPM_POWERSOURCE();
-                    // The size is taken from the int parameter, not from the struct, so ulSize
-                    // holds the size of an int.
-                    powerSownce.ulSize = (uint)Marshal.SizeOf(powerSource);
+                    // The size is taken from the struct, so ulSize holds the size of the
+                    // power-source struct.
+                    powerSownce.ulSize = (uint)Marshal.SizeOf(powerSownce);
                     powerSownce.ulPowerSource = (uint)powerSource;
 
                     Gdi32APIPM.CWDDEPM_POWERXPRESSPOWERSOURCEMAPPING powerSourceMapping = new Gdi32APIPM.CWDDEPM_POWERXPRESSPOWERSOURCEMAPPING();
