@@ -319,6 +319,11 @@ namespace PRIRETIA.ACE.DEM.Graphics
                         combination.AdapterSlave[i].ulDevice = (uint)slaveBDF.DriverNo;
                         combination.AdapterSlave[i].ulFunction = (uint)slaveBDF.FunctionNo;
                     }
+                    else
+                    {
+                        retCode = -14;
+                        break;
+                    }
                 }
             }
             return retCode;
