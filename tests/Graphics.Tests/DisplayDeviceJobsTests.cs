@@ -4,7 +4,7 @@ using PRIRETIA.ACE.DEM.Foundation;
 using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
 
-// Jobs D29-D34 (issue 12): display devices I, from the host's start (ATIDEMGX, GetIDEMI) through the XP
+// Display devices I, from the host's start (ATIDEMGX, GetIDEMI) through the XP
 // driver family to the device stand-in. The tests use driver display indexes 6 (a CRT) and 7 (a TV) and
 // controller 1, which the shipped data leaves alone, so only the lines given here answer.
 public class DisplayDeviceJobsTests
@@ -45,7 +45,7 @@ public class DisplayDeviceJobsTests
         $"seed 0x130009 index={index} sel={item} u32=8,{current}";
 
     [Fact]
-    public void D29_CrtGeometryLimitsDdcAndResolutions()
+    public void CrtGeometryLimitsDdcAndResolutions()
     {
         var crt = Feature<IDEMDeviceCRTSettings_0601>(
             $"seed 0x130000 index={Crt} u32=32,1,1600,1200,0x40020,0",    // caps: horizontal position, horizontal sync
@@ -85,7 +85,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D29_ControllerResolutionListEndsAtATinyModeAndIsMinusOneWhenEmpty()
+    public void ControllerResolutionListEndsAtATinyModeAndIsMinusOneWhenEmpty()
     {
         var crt = Feature<IDEMDeviceCRTSettings_0601>(
             "seed 0x120009 index=1 sel=0 u32=24,1,800,600,60,0",
@@ -102,7 +102,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D29_TvItemsEchoAndFilterItemsFollowTheOutputType()
+    public void TvItemsEchoAndFilterItemsFollowTheOutputType()
     {
         var tv = Feature<IDEMDeviceTVSettings_0601>(
             $"seed 0x130000 index={Tv} u32=32,4,1024,768,0x20608,0",      // caps: contrast, both filters, pass-through
@@ -133,7 +133,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D30_Tv2ItemsEchoAndOnlyAdjustableItemsAreWritten()
+    public void Tv2ItemsEchoAndOnlyAdjustableItemsAreWritten()
     {
         var tv2 = Feature<IDEMDeviceTV2Settings_0601>(
             Adjust(Tv, 4, 1, 0, 50, 0, 100, 1, 60),       // contrast
@@ -169,7 +169,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D31_ColourItemsEchoAndHueThatCannotBeAdjustedStays()
+    public void ColourItemsEchoAndHueThatCannotBeAdjustedStays()
     {
         var lines = new[] {
             Adjust(Crt, 23, 1, 0, 100, 0, 200, 1, 100),   // saturation
@@ -202,7 +202,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D31_ColourPassesOnTheDevicesUnsupportedAnswer()
+    public void ColourPassesOnTheDevicesUnsupportedAnswer()
     {
         // Unlike the TV2 items, an item the device does not report is an error here (2: unsupported).
         var colour = Feature<IDEMDeviceCommon2Settings_0601>(Adjust(Crt, 23, 1, 0, 100, 0, 200, 1, 90));
@@ -213,7 +213,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D32_HdtvForceModesAndTroubleShootReadBackTheOverrideWord()
+    public void HdtvForceModesAndTroubleShootReadBackTheOverrideWord()
     {
         // Device config: caps force 720p, 1080i, 1080p, 720p50; caps ex 0x20 (force modes); 1080i forced.
         var hdtv = Feature<IDEMDeviceCommon2Settings_0601>($"seed 0x130012 index={Tv} u32=96,1,0,0x0F,0x20,0,0x02");
@@ -239,7 +239,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D32_WithoutTheForceModeCapNothingIsSupportedOrEnabled()
+    public void WithoutTheForceModeCapNothingIsSupportedOrEnabled()
     {
         var hdtv = Feature<IDEMDeviceCommon2Settings_0601>($"seed 0x130012 index={Tv} u32=96,1,0,0x0F,0,0,0x03");
         Assert.Equal(0, hdtv.GetDeviceHDTVForceModeInfo(0, Tv, out DeviceCommon2HDTVModeInfoStruct[] f));
@@ -255,7 +255,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D33_CustomizedModesAddListDeleteAndXdtvModes()
+    public void CustomizedModesAddListDeleteAndXdtvModes()
     {
         var common = Feature<IDEMDeviceCommonSettings_0601>(
             $"seed 0x130000 index={Crt} u32=32,1,1600,1200,0,0x20",
@@ -288,7 +288,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D34_AdjustmentsOptionsAndBitVectorModesEcho()
+    public void AdjustmentsOptionsAndBitVectorModesEcho()
     {
         int dither = (int)Constants.DEMDI_ADJUSTMENTINFOEX.DI_DITHERDEPTH, eldn = (int)Constants.DEMDI_DISPLAYOPTION.DI_ELDNSUPPORT;
         int mvpu = (int)Constants.DEMDI_ADJUSTMENTINFOEX.DI_MVPUVPUDISPLAYMODEENABLE;
@@ -316,7 +316,7 @@ public class DisplayDeviceJobsTests
     }
 
     [Fact]
-    public void D34_OnlyListedFeaturesAndMatchingInfoTypesAreServed()
+    public void OnlyListedFeaturesAndMatchingInfoTypesAreServed()
     {
         int dither = (int)Constants.DEMDI_ADJUSTMENTINFOEX.DI_DITHERDEPTH;
         var common3 = Feature<IDEMDeviceCommon3Settings_0601>(Adjust(Crt, dither, 1, 0, 0, 0, 2, 1, 1), Adjust(Crt, 4, 1, 0, 50, 0, 100, 1, 50));

@@ -7,7 +7,7 @@ using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
 using static Host;
 
-// Issue 8 (jobs D8, D9, D22, D27, D47): driver registry settings, defaults and events, frame buffer size,
+// Driver registry settings, defaults and events, frame buffer size,
 // theater mode and call tracing, from the host's start (new ATIDEMGX, GetIDEMI).
 public class DriverSettingsJobsTests
 {
@@ -27,7 +27,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D8_KeysAndTheAspectTreeGoToTheDriverRegistryAndBack()
+    public void KeysAndTheAspectTreeGoToTheDriverRegistryAndBack()
     {
         FakeDevice.Load("registry device=1 name=Main3D str=Quality");
         IDEM dem = new ATIDEMGX();
@@ -59,7 +59,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D8_OutOfRangePathsMissingKeysAndUnknownBusesFail()
+    public void OutOfRangePathsMissingKeysAndUnknownBusesFail()
     {
         FakeDevice.Load("registry device=50 name=K u32=1", "registry device=65535 name=K u32=2");
         IDEM dem = new ATIDEMGX();
@@ -86,7 +86,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D9_RestoreFlushesSavedDataAndEventsGoToThePrimaryAdapter()
+    public void RestoreFlushesSavedDataAndEventsGoToThePrimaryAdapter()
     {
         FakeDevice.Load(SecondAdapter, SecondDisplay);
         IDEM dem = new ATIDEMGX();
@@ -109,7 +109,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D9_RestoreFailsWithoutBusOrDriverSupportAndThenDoesNotFlush()
+    public void RestoreFailsWithoutBusOrDriverSupportAndThenDoesNotFlush()
     {
         FakeDevice.Load(SecondAdapter, SecondDisplay);
         IDEM dem = new ATIDEMGX();
@@ -121,7 +121,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D22_FrameBufferSizeSelectionIsSetAndReadBack()
+    public void FrameBufferSizeSelectionIsSetAndReadBack()
     {
         FakeDevice.Load();
         var uma = Feature<IDEMUMAFrameBufferSettings_0601>(new ATIDEMGX());
@@ -137,7 +137,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D27_TheaterModeIsSetAndReadBack()
+    public void TheaterModeIsSetAndReadBack()
     {
         FakeDevice.Load();
         var theater = Feature<IDEMVideoTheaterModeSettings_0601>(new ATIDEMGX());
@@ -150,7 +150,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D22_D27_AnAdapterWithoutTheseEscapesAnswersUnsupportedAndLeavesTheValues()
+    public void D27_AnAdapterWithoutTheseEscapesAnswersUnsupportedAndLeavesTheValues()
     {
         FakeDevice.Load(SecondAdapter, SecondDisplay);
         IDEM dem = new ATIDEMGX();
@@ -162,7 +162,7 @@ public class DriverSettingsJobsTests
         Assert.Equal((7, 7), (a, b));
     }
 
-    // D47: the host's config turns tracing on; DemTracing reads it once per application domain, so each
+    // The host's config turns tracing on; DemTracing reads it once per application domain, so each
     // configuration runs in a domain of its own, with that file as its config.
     static string[] TraceRecords(string settings)
     {
@@ -195,7 +195,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D47_TheHostConfigTracesOneXmlRecordPerDriverCallOfTheChosenInterface()
+    public void TheHostConfigTracesOneXmlRecordPerDriverCallOfTheChosenInterface()
     {
         FakeDevice.Load();
         string[] records = TraceRecords("<add key=\"TraceEnabled\" value=\"true\" /><add key=\"TraceInterface0\" value=\"IDEMVideoTheaterModeSettings_0601\" />");
@@ -208,7 +208,7 @@ public class DriverSettingsJobsTests
     }
 
     [Fact]
-    public void D47_TypeFiltersDepthAndTheSwitchDecideWhatIsTraced()
+    public void TypeFiltersDepthAndTheSwitchDecideWhatIsTraced()
     {
         FakeDevice.Load();
         // A type filter with a stack depth: only that class's call, with its innermost callers.

@@ -8,10 +8,10 @@ using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
 using static Host;
 
-// Jobs D23-D26 and D28 (issue 11): multi-GPU, very large desktop, overlay and video adjustments,
+// Multi-GPU, very large desktop, overlay and video adjustments,
 // deinterlacing and video-quality features, from the host's start (ATIDEMGX, GetIDEMI) through the XP
 // driver family to the device stand-in. Each test gives the stand-in all the lines these jobs read: the
-// shipped data without the issue-11 block (a plain adapter that answers none of these escapes) plus its own.
+// shipped data without the multi-GPU block (a plain adapter that answers none of these escapes) plus its own.
 public class MultimediaJobsTests
 {
     const string Path0 = @"System\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0000";
@@ -82,13 +82,13 @@ public class MultimediaJobsTests
     static IDEM Start(params string[] lines)
     {
         bool mine = false;
-        FakeDevice.Load(line => !(mine = line.StartsWith("# --- ") ? line.StartsWith("# --- issue 11:") : mine), lines);
+        FakeDevice.Load(line => !(mine = line.StartsWith("# --- ") ? line.StartsWith("# --- multi-GPU,") : mine), lines);
         return new ATIDEMGX();
     }
 
 
     [Fact]
-    public void D23_MultiGpuLinksAndUnlinksTheSecondary()
+    public void MultiGpuLinksAndUnlinksTheSecondary()
     {
         var mvpu = Feature<IDEMMultiVPUSettings_0601>(Start(MvpuStatus(1), MvpuCaps(Path1), MvpuPair));
         var info = new MultiVPUInfoStruct();
@@ -116,7 +116,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D23_MultiGpuNeedsTheCapsEscapeAndAKnownSecondary()
+    public void MultiGpuNeedsTheCapsEscapeAndAKnownSecondary()
     {
         // The status answers but the caps escape is not supported: 2, with the raw status still copied.
         var mvpu = Feature<IDEMMultiVPUSettings_0601>(Start(MvpuStatus(1)));
@@ -142,7 +142,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D23_QuadGpuReportsAndSetsTheCombination()
+    public void QuadGpuReportsAndSetsTheCombination()
     {
         var quad = Feature<IDEMQuadVPUSettings_0709>(Start(QuadAdapters.Concat(new[] { "seed 0x40014A u32=16", QuadCaps,
             Seed("0x400148", 648, 0, new[] { 648, 1 }), "pair get=0x400148 set=0x400148 setif=in:+4:4=2 val=in:+8:576>out:+16" }).ToArray()));
@@ -161,7 +161,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D23_QuadGpuErrors()
+    public void QuadGpuErrors()
     {
         // Secondaries at buses no adapter has (only the two displays of bus 1): the combination is dropped
         // (-13), and reading the current one from the then empty list ends in -100; enabling with no
@@ -176,7 +176,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D24_VeryLargeDesktopSpansTwoParticipants()
+    public void VeryLargeDesktopSpansTwoParticipants()
     {
         var vld = Feature<IDEMVeryLargeDesktopSettings_0601>(Start(Vld(0x5), "pair get=0x400139 set=0x400138 val=in:+8:72>out:+8"));
         var v = new VeryLargeDesktopInfoStruct();
@@ -199,7 +199,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D24_VeryLargeDesktopRules()
+    public void VeryLargeDesktopRules()
     {
         var vld = Feature<IDEMVeryLargeDesktopSettings_0601>(Start(Vld(0x5), "pair get=0x400139 set=0x400138 val=in:+8:72>out:+8"));
         var v = new VeryLargeDesktopInfoStruct();
@@ -228,7 +228,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D25_OverlayAdjustmentsEchoAndLetTheApplicationDecide()
+    public void OverlayAdjustmentsEchoAndLetTheApplicationDecide()
     {
         var overlay = Feature<IDEMMMOverlaySettings_0601>(Start(Overlay(), OverlayPair()));
         var items = new[] { new MMOverlaySetDataStruct { OverlayItemIndex = 0, CurrentValue = 70 }, new MMOverlaySetDataStruct { OverlayItemIndex = 1, CurrentValue = 30 } };
@@ -245,7 +245,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D25_VideoAdjustmentsEchoAndMirrorToTheRegistry()
+    public void VideoAdjustmentsEchoAndMirrorToTheRegistry()
     {
         IDEM dem = Start(Video(), VideoPair());
         var video = Feature<IDEMMMVideoSettings_1010>(dem);
@@ -270,7 +270,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D25_AdjustmentsOnADeviceWithoutThem()
+    public void AdjustmentsOnADeviceWithoutThem()
     {
         // The unsupported code passes through, yet with no adjustments counted all six entries are
         // converted (empty) and the application is left to decide.
@@ -283,7 +283,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D26_DeinterlacingMethodEchoes()
+    public void DeinterlacingMethodEchoes()
     {
         var deint = Feature<IDEMMMDeIntLacingSettings_0601>(Start(Deint, DeintPair));
         Assert.Equal(0, deint.SetMMDeIntLacingData(0, 4, true));
@@ -301,7 +301,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D26_DeinterlacingOnADeviceWithoutIt()
+    public void DeinterlacingOnADeviceWithoutIt()
     {
         var deint = Feature<IDEMMMDeIntLacingSettings_1010>(Start());
         bool lad = true;
@@ -311,7 +311,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D28_DenoiseRoundTripsThroughTheDriverRegistry()
+    public void DenoiseRoundTripsThroughTheDriverRegistry()
     {
         var lcd = Feature<IDEMDeviceLCDRtcSettings_0601>(Start(VideoControlPair,
             Reg("Denoise_NA", 0), Reg("Denoise_DE_MIN", 0), Reg("Denoise_DE_MAX", 100), Reg("Denoise_DEF", 50), Reg("Denoise", 50)));
@@ -324,7 +324,7 @@ public class MultimediaJobsTests
     }
 
     [Fact]
-    public void D28_FeatureSupportRules()
+    public void FeatureSupportRules()
     {
         var lcd = Feature<IDEMDeviceLCDRtcSettings_0601>(Start(Reg("Detail_DE_MIN", 0), Reg("Detail_DE_MAX", 10), Reg("Detail_DEF", 5),
             Reg("Detail", 20), Reg("ColorVibrance_NA", 1), Reg("ColorVibrance_DE_MIN", 0), Reg("ColorVibrance_DE_MAX", 10),

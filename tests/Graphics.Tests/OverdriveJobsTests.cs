@@ -7,7 +7,7 @@ using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
 using static Host;
 
-// Part 004 jobs D16-D21 (issue 10): overclocking, temperature, fans, 3D and compute toggles, reached as the
+// Part 004: overclocking, temperature, fans, 3D and compute toggles, reached as the
 // host reaches them (new ATIDEMGX(), GetIDEMI) through the XP driver family on the device stand-in's data:
 // the shipped file plus the lines each test gives (later seeds and pairs of the same code override).
 public class OverdriveJobsTests
@@ -55,7 +55,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D16_LegacyOverdriveEnableCapsAndClocks()
+    public void LegacyOverdriveEnableCapsAndClocks()
     {
         IDEM dem = Start(Caps(16, 0), "seed 0x11000A sel=10 u32=32,10,1,0,0,0,0,0", "seed 0x110029 sel=1 size=64 u32=64,1,0",
             "seed 0x110013 u32=80,0,41000,42000,43000,40000,0,0,0,0,51000,52000,53000,50000,0,0,0,0,0,0",
@@ -103,7 +103,7 @@ public class OverdriveJobsTests
     [InlineData(3, false, 1)]
     [InlineData(255, false, 2)]
     [InlineData(0, false, 0)]
-    public void D16_OverdriveSupportFollowsTheCapsVersion(int version, bool od2, int od3)
+    public void OverdriveSupportFollowsTheCapsVersion(int version, bool od2, int od3)
     {
         IDEM dem = Start(Caps(64 | 16, version), "seed 0x11000A sel=10 u32=32,10,1,0,0,0,0,0");
         bool supported = !od2;
@@ -115,7 +115,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D17_PMOverdriveUserStateClocks()
+    public void PMOverdriveUserStateClocks()
     {
         IDEM dem = Start("seed 0xC000B u32=48,0,30000,70000,61000,61000,100,40000,60000,51000,51000,100",
             "seed 0xC0003 u32=20,30000,66000,40000,56000");
@@ -132,7 +132,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D17_CurrentClocksFallBackToTheRequestedOnesPerUserState()
+    public void CurrentClocksFallBackToTheRequestedOnesPerUserState()
     {
         // The shipped data answers no current-clock query; the Set reaches its own user state type only.
         IDEM dem = Start("seed 0xC000B u32=48,0,30000,70000,61000,61000,100,40000,60000,51000,51000,100");
@@ -148,7 +148,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D18_OD5PerformanceLevelsActivityAndEvents()
+    public void OD5PerformanceLevelsActivityAndEvents()
     {
         IDEM dem = Start("seed 0xC0001 sel=1 u32=20,1,1,1,5", "seed 0xC0016 u32=56,2,1,0,0,31000,81000,250,41000,71000,250,950,1250,10",
             "seed 0xC0017 u32=28,31000,41000,950,61000,61000,1150", "seed 0xC0018 u32=28,32000,42000,960,62000,62000,1160",
@@ -185,7 +185,7 @@ public class OverdriveJobsTests
     [Theory]
     [InlineData(1, 4)]
     [InlineData(2, 5)]
-    public void D18_OD5SupportNeedsFeatureOneAtVersionFive(int feature, int version)
+    public void OD5SupportNeedsFeatureOneAtVersionFive(int feature, int version)
     {
         IDEM dem = Start($"seed 0xC0001 sel={feature} u32=20,1,1,1,{version}");
         bool supported = false;
@@ -194,7 +194,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D18_D19_D20_AnUnknownAdapterUdidReachesNoDriver()
+    public void D19_D20_AnUnknownAdapterUdidReachesNoDriver()
     {
         // Without a bus/device/function for the UDID no escape is sent and the calls fail with -1.
         var od5 = Feature<IDEMPMOverdrive5Settings_0703>(Start());
@@ -217,7 +217,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D19_FanSpeedInfoSetAndReset()
+    public void FanSpeedInfoSetAndReset()
     {
         IDEM dem = Start("seed 0xC0012 u32=28,15,10,90,500,3000,0", "seed 0xC0013 sel=1 u32=20,1,35,1,0", "seed 0xC0013 sel=2 u32=20,2,1200,0,0");
         var od5 = Feature<IDEMPMOverdrive5Settings_0703>(dem);
@@ -243,7 +243,7 @@ public class OverdriveJobsTests
     [Theory]
     [InlineData(0, 0)]
     [InlineData(12, -1)]
-    public void D19_FansWithoutAReadableSpeedAreLeftOut(int flags, int result)
+    public void FansWithoutAReadableSpeedAreLeftOut(int flags, int result)
     {
         var od5 = Feature<IDEMPMOverdrive5Settings_0703>(Start($"seed 0xC0012 u32=28,{flags},10,90,500,3000,0"));
         List<FanSpeedInfo> fans;
@@ -252,7 +252,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D20_TemperatureFromTheThermalHelperAndFromPM()
+    public void TemperatureFromTheThermalHelperAndFromPM()
     {
         IDEM dem = Start("thermal temp=71 offset=3", "seed 0xC0010 u32=8,58000");
         int temperature = 0, offset = 0;
@@ -270,7 +270,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D21_ComputeAndForcedHigh3DClockToggles()
+    public void ComputeAndForcedHigh3DClockToggles()
     {
         IDEM dem = Start(Cal(@"SYSTEM\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0000"),
             "seed 0x400120 size=64 u32=64,0,0x401", "pair set=0x400147");
@@ -288,7 +288,7 @@ public class OverdriveJobsTests
     }
 
     [Fact]
-    public void D21_TogglesNeedThisAdaptersCalPathAndTheCapsBit()
+    public void TogglesNeedThisAdaptersCalPathAndTheCapsBit()
     {
         // The driver supports CAL but lists another device only; the caps lack the force-high-3D-clocks bit.
         IDEM dem = Start(Cal(@"System\CurrentControlSet\Control\Video\{00000000-0000-0000-0000-0000000000A1}\0001"),

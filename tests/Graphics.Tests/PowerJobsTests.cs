@@ -5,9 +5,9 @@ using PRIRETIA.ACE.DEM.Graphics;
 using Xunit;
 using static Host;
 
-// Part 004 jobs D10-D15: PowerPlay, VariBright, event power modes, PM features, power sources and switchable
+// Part 004: PowerPlay, VariBright, event power modes, PM features, power sources and switchable
 // graphics, reached as the host reaches them (new ATIDEMGX(), GetIDEMI) on the device stand-in's data
-// (shipped block "issue 9" plus the lines each test gives).
+// (shipped block "power" plus the lines each test gives).
 public class PowerJobsTests
 {
     // ADAPTERPOWERCAPS: API version, two power states (state 0's flags given), caps flags.
@@ -24,7 +24,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D10_ReadsPowerPlayStateAndSetsItsOptions()
+    public void ReadsPowerPlayStateAndSetsItsOptions()
     {
         FakeDevice.Load(PowerCaps(3, 0, 0x200), "seed 0x11000D u32=32,2,1,0", "seed 0x11000F u32=32,1,0,0",
             "seed 0x13000B size=48 u32=48,60,1,40,0,0,0,1", "seed 0x130023 u32=16,60,0,0");
@@ -50,7 +50,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D10_SupportNeedsTheCapFlagNoRemovedPageAndVersion3_AndReduceIsReadOnlyWhenTheDisplayCanReduce()
+    public void SupportNeedsTheCapFlagNoRemovedPageAndVersion3_AndReduceIsReadOnlyWhenTheDisplayCanReduce()
     {
         var pp = Feature<IDEMPowerPlaySettings_0601>();
         bool support = true;
@@ -69,7 +69,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D11_SetsVariBrightV1StateAndV2Level()
+    public void SetsVariBrightV1StateAndV2Level()
     {
         FakeDevice.Load(PowerCaps(3, 0, 0x200), "seed 0x110029 sel=2 size=64 u32=64,2,0,0,1",
             "seed 0xC0001 sel=2 u32=20,1,0,1,2", "seed 0xC0021 u32=20,2,5,2,1");
@@ -90,7 +90,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D11_AVariBrightFeatureBelowVersion2IsUnsupportedAndItsLevelIsNotRead()
+    public void AVariBrightFeatureBelowVersion2IsUnsupportedAndItsLevelIsNotRead()
     {
         FakeDevice.Load("seed 0xC0001 sel=2 u32=20,1,1,1,1");
         var pm = Feature<IDEMPMPowerPlaySettings_0712>();
@@ -105,7 +105,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D12_EventPowerModesFollowTheCapsLayout()
+    public void EventPowerModesFollowTheCapsLayout()
     {
         FakeDevice.Load(PowerCaps(3, 0x400, 0x200), "seed 0x11001B size=136 u32=136,1,3", EventModes(1, 1, 2, 2, 2, 1, 1));
         var pp = Feature<IDEMPowerPlaySettings_0601>();
@@ -127,7 +127,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D12_DischargeAndDockGiveTwoSlotsAndAnUnknownLayoutIsNotSupported()
+    public void DischargeAndDockGiveTwoSlotsAndAnUnknownLayoutIsNotSupported()
     {
         // Caps 6: the driver fills slot 0 with discharge (2) and slot 1 with dock (9).
         FakeDevice.Load("seed 0x11001B size=136 u32=136,1,6", EventModes(2, 2, 1, 1, 9, 3, 3));
@@ -143,7 +143,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D13_TurnsAPMFeatureOnAndOff()
+    public void TurnsAPMFeatureOnAndOff()
     {
         FakeDevice.Load("seed 0xC0001 sel=4 u32=20,1,0,1,1");
         var pm = Feature<IDEMPMPowerPlaySettings_0601>();
@@ -159,7 +159,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D13_AFeatureTheDeviceDoesNotKnowIsUnsupportedAndLeavesTheValues()
+    public void AFeatureTheDeviceDoesNotKnowIsUnsupportedAndLeavesTheValues()
     {
         FakeDevice.Load();
         var pm = Feature<IDEMPMPowerPlaySettings_0601>();
@@ -169,7 +169,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D14_ReadsAndSetsPowerSourcesBatteryAndSavingState()
+    public void ReadsAndSetsPowerSourcesBatteryAndSavingState()
     {
         FakeDevice.Load("seed 0xC0005 u32=16,5,3,1", "seed 0xC0006 sel=0 u32=12,5,5", "seed 0xC0006 sel=1 u32=12,3,3",
             "seed 0xC0009 sel=2 u32=12,20,20", "seed 0xC000A u32=8,1", "power ac=1 battery=128");
@@ -200,7 +200,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D15_SwitchesTheActiveGPUAndSetsThePerSourcePolicy()
+    public void SwitchesTheActiveGPUAndSetsThePerSourcePolicy()
     {
         FakeDevice.Load("seed 0xC0001 sel=8 u32=20,1,1,1,1", "seed 0xC001B u32=12,1,0", "seed 0xC001C sel=1 u32=16,1,1,1",
             "seed 0xC001D sel=1 u32=16,1,1,1");
@@ -227,7 +227,7 @@ public class PowerJobsTests
     }
 
     [Fact]
-    public void D15_WithoutPowerXpressNeitherTheGPUNorThePolicyIsRead()
+    public void WithoutPowerXpressNeitherTheGPUNorThePolicyIsRead()
     {
         FakeDevice.Load("seed 0xC0001 sel=8 u32=20,0,0,0,1");
         var px = Feature<IDEMPowerXpressSettings_0702>();
