@@ -110,16 +110,16 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                 if (featureSupported.Equals(true))
                 {
-                    Gdi32APIPM.CWDDEPM_POWERSOURCE powerSownce = new Gdi32APIPM.CWDDEPM_POWERSOURCE();
+                    Gdi32APIPM.CWDDEPM_POWERSOURCE powerSourceInput = new Gdi32APIPM.CWDDEPM_POWERSOURCE();
                     // The size is taken from the struct, so ulSize holds the size of the
                     // power-source struct.
-                    powerSownce.ulSize = (uint)Marshal.SizeOf(powerSownce);
-                    powerSownce.ulPowerSource = (uint)powerSource;
+                    powerSourceInput.ulSize = (uint)Marshal.SizeOf(powerSourceInput);
+                    powerSourceInput.ulPowerSource = (uint)powerSource;
 
                     Gdi32APIPM.CWDDEPM_POWERXPRESSPOWERSOURCEMAPPING powerSourceMapping = new Gdi32APIPM.CWDDEPM_POWERXPRESSPOWERSOURCEMAPPING();
                     powerSourceMapping.ulSize = (uint)Marshal.SizeOf(powerSourceMapping);
 
-                    retCode = DemPM.PMGetPXDefaultUserPreference(demAdapterIndex, this.AdapterInformation.GetDeviceName(demAdapterIndex), powerSownce, ref powerSourceMapping);
+                    retCode = DemPM.PMGetPXDefaultUserPreference(demAdapterIndex, this.AdapterInformation.GetDeviceName(demAdapterIndex), powerSourceInput, ref powerSourceMapping);
 
                     if (retCode == (int)ADL_PM_ERRORS.ADL_PM_OK)
                     {
@@ -137,7 +137,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
 
                     // retCode is overwritten here, so a failure of the default-preference query is
                     // not returned unless this second query fails too.
-                    retCode = DemPM.PMGetPXUserPreference(demAdapterIndex, this.AdapterInformation.GetDeviceName(demAdapterIndex), powerSownce, ref powerSourceMapping);
+                    retCode = DemPM.PMGetPXUserPreference(demAdapterIndex, this.AdapterInformation.GetDeviceName(demAdapterIndex), powerSourceInput, ref powerSourceMapping);
 
                     if (retCode == (int)ADL_PM_ERRORS.ADL_PM_OK)
                     {
