@@ -4,10 +4,10 @@
 # which prints the WM_COPYDATA it receives. Usage: stubs/run-youtube.sh streamer-refresh-token
 set -e
 cd "$(dirname "$0")/.."
-dotnet build -nologo -v q 003_YoutubeAPIWrapper/YoutubeAPIWrapper.csproj >/dev/null
+dotnet build -nologo -v q YoutubeAPIWrapper/YoutubeAPIWrapper.csproj >/dev/null
 dotnet build -nologo -v q stubs/VideoServiceServer/VideoServiceServer.csproj >/dev/null
 run=$(mktemp -d)
-cp 003_YoutubeAPIWrapper/bin/Debug/net48/*.dll 003_YoutubeAPIWrapper/bin/Debug/net48/YoutubeAPIWrapper.exe "$run"
+cp YoutubeAPIWrapper/bin/Debug/net48/*.dll YoutubeAPIWrapper/bin/Debug/net48/YoutubeAPIWrapper.exe "$run"
 gcc -shared -fPIC -o "$run/libuser32stub.so" stubs/User32Stub/user32stub.c
 mono stubs/VideoServiceServer/bin/Debug/net48/VideoServiceServer.exe stubs/VideoServiceServer/videoservice.json >"$run/server.log" &
 server=$!

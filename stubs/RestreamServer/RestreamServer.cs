@@ -1,4 +1,4 @@
-// Stands in for the streaming service's REST API (used by 002_RestreamAPIWrapper): POST oauth/token
+// Stands in for the streaming service's REST API (used by RestreamAPIWrapper): POST oauth/token
 // (authorization_code and refresh_token grants, client credentials as Basic auth), GET v2/user/profile
 // and GET v2/user/streamKey (Bearer). Listens on 127.0.0.1 only; users come from a JSON data file:
 // [{ "code", "id", "username", "email", "streamKey" }, ...].

@@ -1,4 +1,4 @@
-/* Stand-in for the main program's window that 003_YoutubeAPIWrapper talks to through User32.dll
+/* Stand-in for the main program's window that YoutubeAPIWrapper talks to through User32.dll
  * (FindWindow, SendMessage): under Mono, <dllmap> sends both spellings User32.dll and User32.Dll here.
  * FindWindow finds the one window; SendMessage to it prints the message id and, for WM_COPYDATA, the
  * id and arguments string of the payload, one line per message, to $USER32STUB_LOG or else to stdout.

@@ -1,4 +1,4 @@
-// Stand-in for the video service that 003_YoutubeAPIWrapper calls: its OAuth token endpoint (refresh-token
+// Stand-in for the video service that YoutubeAPIWrapper calls: its OAuth token endpoint (refresh-token
 // grant) and the liveBroadcasts / liveStreams lists of its API, on 127.0.0.1. Client, users, refresh tokens,
 // broadcasts and streams come from the data file it is given; it issues access tokens and checks them.
 // Run: mono VideoServiceServer.exe <data.json> [port]   (prints its base address, then one line per request)

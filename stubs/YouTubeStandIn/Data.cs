@@ -1,5 +1,5 @@
 // Stand-in for the data classes of the Google.Apis.YouTube.v3 package (not served here): the fields of the
-// liveBroadcasts and liveStreams list replies that 003_YoutubeAPIWrapper/src/YoutubeData.cs reads.
+// liveBroadcasts and liveStreams list replies that YoutubeAPIWrapper/src/YoutubeData.cs reads.
 using System.Collections.Generic;
 using Google.Apis.Requests;
 using Newtonsoft.Json;

@@ -1,5 +1,5 @@
 // Stand-in for the Google.Apis.YouTube.v3 package (not served here): the service, its two list requests
-// and their data, with only the members 003_YoutubeAPIWrapper/src/YoutubeData.cs uses. It is built on the
+// and their data, with only the members YoutubeAPIWrapper/src/YoutubeData.cs uses. It is built on the
 // served Google.Apis base classes, so the real HTTP, auth and JSON path runs against whatever BaseUri says.
 using System.Collections.Generic;
 using Google.Apis.Discovery;
