@@ -487,13 +487,8 @@
 			/// Call this with IntPtr.Zero and flags 0 to apply registry changes staged earlier with
 			/// CDS_NORESET.
 			/// </summary>
-			internal static Int32 ChangeDisplaySettings(ref IntPtr devMode , Int32 flags)
-			{
-				return ChangeDisplaySettingsPtr(devMode, flags);
-			}
-
 			[DllImport("user32.dll", EntryPoint = "ChangeDisplaySettings")]
-			private static extern Int32 ChangeDisplaySettingsPtr(IntPtr devMode, Int32 flags);
+			internal static extern Int32 ChangeDisplaySettings(IntPtr devMode , Int32 flags);
 
 			[DllImport("user32.dll", EntryPoint = "ChangeDisplaySettingsEx")]
 			internal static extern Int32 ChangeDisplaySettingsEx( string deviceName, ref DEVMODE devMode, IntPtr hWnd, Int32 flags, IntPtr lParam );
