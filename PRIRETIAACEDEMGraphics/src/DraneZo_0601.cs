@@ -103,7 +103,6 @@ namespace PRIRETIA.ACE.DEM.Graphics
 				{
 					// Supported stays false here; the participant loop below sets it to true
 					// only when this adapter's own index appears in possibleParticipants.
-					veryLargeDesktopInfo.Supported		 = false;
 					veryLargeDesktopInfo.DefaultStatus	 = false;
 					veryLargeDesktopInfo.Mode			 = (int)CIVLDMode.ulVLDMode;	
 					// candidatesDriverID and candidatesDriverGUID must come from an earlier

@@ -739,7 +739,6 @@ namespace PRIRETIA.ACE.DEM.Graphics
                 {
                     if (DRIVER_INDEX_ERROR == activeAdapterIndex)
                     {
-                        res = DRIVER_INDEX_ERROR;
                         return bIsHeadless;
                     }
                     else
