@@ -309,16 +309,15 @@ namespace PRIRETIA.ACE.DEM.Graphics
                             }
                         }
                     }
+                    // The set call runs only when the config read succeeded. If the read fails,
+                    // nothing is written and the read's error code is returned.
+                    Gdi32APIDI.DISPLAYSETDEVICECONFIG displaySetDeviceConfig = new Gdi32APIDI.DISPLAYSETDEVICECONFIG();
+                    displaySetDeviceConfig.ulSize = (uint)Marshal.SizeOf(displaySetDeviceConfig);
+                    displaySetDeviceConfig.ulDeviceData = displayGetDeviceConfig.ulOverrideDeviceData;
+                    // The Mode option tells the driver that ulDeviceData holds force-mode bits.
+                    displaySetDeviceConfig.ulDeviceConfigOption = (uint)Constants.OverrideDeviceConfigOption.Mode;
+                    retCode = DemDI.DISetDisplayDeviceConfig(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, ref displaySetDeviceConfig);
                 }
-                // The set call runs even when the config read failed. In that case
-                // ulOverrideDeviceData is still zero from the new struct, and the set result
-                // replaces the read error.
-                Gdi32APIDI.DISPLAYSETDEVICECONFIG displaySetDeviceConfig = new Gdi32APIDI.DISPLAYSETDEVICECONFIG();
-                displaySetDeviceConfig.ulSize = (uint)Marshal.SizeOf(displaySetDeviceConfig);
-                displaySetDeviceConfig.ulDeviceData = displayGetDeviceConfig.ulOverrideDeviceData;
-                // The Mode option tells the driver that ulDeviceData holds force-mode bits.
-                displaySetDeviceConfig.ulDeviceConfigOption = (uint)Constants.OverrideDeviceConfigOption.Mode;
-                retCode = DemDI.DISetDisplayDeviceConfig(demAdapterIndex, AdapterInformation.GetDeviceName(demAdapterIndex), displayIndex, ref displaySetDeviceConfig);
             }
             catch (Exception ex)
             {

@@ -206,8 +206,9 @@ namespace PRIRETIA.ACE.DEM.Graphics
             // The cases fall through from the highest index down, so a count of N fills
             // AdjustInput(N-1) through AdjustInput0 from mMVideoSetData[N-1] through
             // mMVideoSetData[0]. For example, a count of 3 converts entries 2, 1 and 0. A count of
-            // 0, or one above 23, matches the default case and converts nothing, so every slot
-            // keeps UNKNOWN_TYPE.
+            // 0 matches the default case and converts nothing, so every slot keeps UNKNOWN_TYPE.
+            // A count above 23, one entry per video property, is refused with -1 before anything
+            // is sent or written to the registry.
             switch (adjsutPropertyCount)
             {
                case 23:
@@ -280,14 +281,17 @@ namespace PRIRETIA.ACE.DEM.Graphics
                   this.ConvertACEVideoDataToVA(ref adjustInputAll.AdjustInput0, mMVideoSetData[0], commitedFlag);
                   break;
                default:
+                  if (adjsutPropertyCount > 23)
+                  {
+                     return -1;
+                  }
                   break;
             }
 
             // Validity is checked again at the moment of sending so that the driver knows whether
             // to honour the BDF or ignore it.
             bdfValid = this.IsVaildBDF(BDF);
-            // The raw entry count goes to the driver as it is, even when the switch converted
-            // nothing for it.
+            // The entry count goes to the driver as it is.
             result = this.demVAhelp.VASetVideoAdjustData(demAdapterIndex, this.adapterInfoHelp.GetDeviceName(demAdapterIndex), adjustInputAll, adjsutPropertyCount, letApplicationDecide, BDF, bdfValid);
 
             /* Save the adjustment data in the registry */
@@ -300,7 +304,7 @@ namespace PRIRETIA.ACE.DEM.Graphics
                int intRegistryName = 0;
 
                // The loop walks the caller's entries in their given order rather than the
-               // converted slots, so it covers every entry even when the switch converted none.
+               // converted slots.
                for (int readBackIndex = 0; readBackIndex < adjsutPropertyCount; readBackIndex++)
                {
                   intRegistryName = mMVideoSetData[readBackIndex].VideoItemIndex;

@@ -190,9 +190,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
             try
             {
                 #region ConvertACEVideoDataToVA
-                // Entries are copied only for arrays of up to 23 items. For a longer array, every
-                // slot stays invalid while fieldNumber still reports the full length. Entry i
-                // always goes to AdjustInput i; for example, 3 entries fill slots 0 to 2.
+                // Entries are copied only for arrays of up to 23 items, one per video property. A
+                // longer array is refused with ErrorStatus before anything is sent or written to
+                // the registry. Entry i always goes to AdjustInput i; for example, 3 entries fill
+                // slots 0 to 2.
                 if (fieldNumber <= 23)
                 {
                     if (fieldNumber > 22)
@@ -241,6 +242,10 @@ namespace PRIRETIA.ACE.DEM.Graphics
                         ConvertACEVideoDataToVA(ref lpadjsStruct.AdjustInput1, mMVideoSetData[1], commitedFlag);
                     if (fieldNumber > 0)
                         ConvertACEVideoDataToVA(ref lpadjsStruct.AdjustInput0, mMVideoSetData[0], commitedFlag);
+                }
+                else
+                {
+                    return ErrorStatus;
                 }
                 #endregion
 

@@ -228,6 +228,9 @@ public class DisplayDeviceJobsTests
         Assert.Equal(0, hdtv.GetDeviceHDTVForceModeInfo(0, Tv, out f));
         Assert.True(f[0].Enabled);
         Assert.False(f[1].Enabled);
+        // A display whose config the driver cannot read is left unwritten and gets the read's error.
+        Assert.Equal(2, hdtv.SetDeviceHDTVForceModeInfo(0, Crt, f));
+        Assert.Equal(2, hdtv.GetDeviceHDTVForceModeInfo(0, Crt, out f));
 
         IDEM dem = new ATIDEMGX();
         var common = Host.Feature<IDEMDeviceCommonSettings_0601>(dem);

@@ -263,6 +263,12 @@ public class MultimediaJobsTests
         var va = new DisplayVADataStruct();
         Feature<IDEMDeviceLCDRtcSettings_0601>(dem).GetDisplayVAFeatureSettings(0, 0, 0, 2, ref va);
         Assert.Equal(65, va.CurrentValue);
+        // More entries than the 23 video properties are refused by both versions, and the driver keeps its values.
+        var tooMany = new MMVideoSetDataStruct[24];
+        Assert.Equal(-1, video.SetMMVideoAdjustData(0, bdf, tooMany, true));
+        Assert.Equal(-1, Feature<IDEMMMVideoSettings_0804>(dem).SetMMVideoAdjustData(0, tooMany, true));
+        Assert.Equal(0, video.GetMMVideoAdjustInfo(0, bdf, out d, ref lad));
+        Assert.Equal(new[] { 70f, 65f }, d.Take(2).Select(x => x.CurrentValue));
 
         Assert.Equal(0, video.EnableLetApplicationDecideForVideoAdjust(0, bdf));
         Assert.Equal(0, video.GetMMVideoAdjustInfo(0, bdf, out d, ref lad));
